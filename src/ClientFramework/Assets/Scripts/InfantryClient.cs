@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InfantryClient : MonoBehaviour
+{
+	void Awake()
+	{
+		this.enabled = false;
+	}
+}
