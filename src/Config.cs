@@ -205,6 +205,21 @@ public class Config : MonoBehaviour
 	public static float REFRESH_DISTANCE = 3.0f;
 	public static float MIN_FOLLOW_RANGE = 5.0f;
 	//==============================
+	//		Helicopter State Setting (the numbers the other commanders use)
+	//=============================	
+	public static int HELI_STATUS_IDLE = 0;
+	public static int HELI_STATUS_MOVE = 1;
+	public static int HELI_STATUS_FOLLOW = 2;
+	public static int HELI_STATUS_ATTACK = 3;
+	public static int HELI_STATUS_HARVEST = 4;
+	public static int HELI_STATUS_BUILD = 5;
+	public static int HELI_STATUS_SENTRY = 6;
+	public static int HELI_STANCE_DEFENSIVE = 2;
+	public static int HELI_ATTACKTARGET_NONE = 0;
+	public static int HELI_ATTACKTARGET_GROUND = 1;
+	public static int HELI_ATTACKTARGET_HELI = 2;
+	public static int MAIN_WEAPON_TYPE_MINIGUN = 1;
+	//==============================
 	//		Movie
 	//=============================	
 	public static float END_GAME_MOVIE_TIME = 10f;

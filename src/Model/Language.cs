@@ -123,9 +123,21 @@ public class Language : MonoBehaviour {
 
     static public string CN_VICTORY = "胜利";
     static public string CN_FAILED = "战败";
+    static public string CN_VICTORY_1 = "敌方基地已被摧毁";
+    static public string CN_VICTORY_2 = "时间结束时占领更多资源点";
+    static public string CN_FAILED_1 = "基地已被摧毁";
+    static public string CN_FAILED_2 = "时间结束时占领更少资源点";
+    static public string CN_DRAW_1 = "双方基地同时被摧毁";
 
     static public string CN_MISSION_ACCOMPLISHED = "任务完成";
     static public string CN_MISSION_FAILED = "任务失败";
+
+    //Warning
+    static public string CN_WARNING_NOT_ENOUGH_FUNDS = "资金不足";
+    static public string CN_WARNING_CAN_NOT_BUILD_HERE = "无法在此建造";
+    static public string CN_WARNING_STRUCTURE_COMPLETE = "建造完成";
+    static public string CN_WARNING_CONTROL_POINT_CAPTURED = "已占领资源点";
+    static public string CN_WARNING_CONTROL_POINT_LOST = "资源点已失守";
     static public string CN_TASK_BUTTON = "点击前往任务目标";
     static public string CN_TASK_WAITING = "等待";
     static public string CN_TASK_ENEMY_IN_ZONE = "目标区域内敌人";

@@ -194,7 +194,7 @@ public class Tower : MonoBehaviour {
 				playerManager1.addResource(resourceAmount);
 				playerManager3.addResource(resourceAmount);
 				if(ownerId == tm.getTeamId(currentPlayerId)){
-					floatingText.open("+"+resourceAmount.ToString(), Color.green, 0.48f, 30.0f);
+					floatingText.open("+"+resourceAmount.ToString(), Color.green, 0.48f, 30.0f, null);
 					if (arrow && arrow.isOpen ()) {
 						arrow.close ();
 					}
@@ -211,7 +211,7 @@ public class Tower : MonoBehaviour {
 				playerManager2.addResource(resourceAmount);
 				playerManager4.addResource(resourceAmount);
 				if(ownerId == tm.getTeamId(currentPlayerId)){
-					floatingText.open("+"+resourceAmount.ToString(), Color.green, 0.48f, 30.0f);
+					floatingText.open("+"+resourceAmount.ToString(), Color.green, 0.48f, 30.0f, null);
 					if (arrow && arrow.isOpen ()) {
 						arrow.close ();
 					}

@@ -392,13 +392,13 @@ public class Infantry : UnityEngine.MonoBehaviour
 		{
 			if (firebase2.useDoor)
 			{
-				commander.MoveToPosition(fixedPosition: false, firebase2.getDoorPosition());
+				commander.MoveToPosition(isShiftDown: false, firebase2.getDoorPosition());
 				isGoingToGarrison = true;
 				currentFirebase = firebase;
 			}
 			else
 			{
-				commander.MoveToPosition(fixedPosition: false, firebase.position);
+				commander.MoveToPosition(isShiftDown: false, firebase.position);
 				isGoingToGarrison = true;
 				currentFirebase = firebase;
 			}
@@ -406,7 +406,7 @@ public class Infantry : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			commander.MoveToPosition(fixedPosition: false, firebase.position);
+			commander.MoveToPosition(isShiftDown: false, firebase.position);
 			isGoingToGarrison = true;
 			currentFirebase = firebase;
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EasyRoads3Dv3;
 
 public class BuildingGridNode : MonoBehaviour
 {

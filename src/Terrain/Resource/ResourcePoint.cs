@@ -1,5 +1,4 @@
 using UnityEngine;
-using EasyRoads3Dv3;
 using UnityEngine.UI;
 public class ResourcePoint : MonoBehaviour
 {

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Damageable;
-using Building;
-using Common_Classes.Status_Logic;
 public class AbilityButton : MonoBehaviour
 {
     public BuildUI buildUI;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Misc;
-using Building;
 
 public class ButtonHighlighter: MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Misc;
-using Building;
 
 public class FloatingText: MonoBehaviour
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Misc;
-using Building;
 
 public class Icon3D : MonoBehaviour
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Damageable;
-using Building;
 
 public class RelayPointLine : MonoBehaviour
 {

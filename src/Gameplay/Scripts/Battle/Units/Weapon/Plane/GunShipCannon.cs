@@ -278,7 +278,7 @@ public class GunShipCannon : MonoBehaviour
             b.transform.LookAt(target.position);
             rocket = b.GetComponent<Rocket>();
             rocket.setRocketInfo(RocketGuidanceTypes.Homing, unitStatus.getTeamId(), unitStatus.getPlayerId(), transform.root);
-            rocket.FireHomingRocket(target, 1);
+            rocket.FireHomingRocket(target, 1, null);
         }
         StartCoroutine(PlayMissileEffectFast());
     }

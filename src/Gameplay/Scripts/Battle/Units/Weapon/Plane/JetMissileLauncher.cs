@@ -320,7 +320,7 @@ public class JetMissileLauncher : MonoBehaviour
         {
             rocket.GetComponent<Rigidbody>().isKinematic = false;
             rocket.teamId = unit.teamId;
-            rocket.FireHomingRocket(missileTarget, 1);
+            rocket.FireHomingRocket(missileTarget, 1, null);
 
             if(fireSound && audioSource)
             {

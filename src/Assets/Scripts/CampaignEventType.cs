@@ -1,0 +1,6 @@
+public enum CampaignEventType
+{
+	ArmorAssaultToPoint,
+	InfantryGarrisonToBuilding,
+	ChangeUnitPlayerId
+}

@@ -1,0 +1,4 @@
+//VehicleController only keeps the unit; no member is read
+public enum SpeedType
+{
+}

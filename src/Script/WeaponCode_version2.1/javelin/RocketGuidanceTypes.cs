@@ -1,0 +1,7 @@
+public enum RocketGuidanceTypes
+{
+	None,
+	Homing,
+	Ballistic,
+	Balistic = Ballistic
+}

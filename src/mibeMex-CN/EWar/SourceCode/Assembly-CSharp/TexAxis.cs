@@ -1,0 +1,5 @@
+public enum TexAxis
+{
+	X,
+	Y
+}
