@@ -48,7 +48,7 @@ public static class EngineLoop {
 	public static void Reset() {
 		foreach (var g in objects.ToArray()) if (g.transform.parentT is null) Kill(g);
 		objects.Clear(); doomed.Clear(); startQueue.Clear(); routines.Clear(); invokes.Clear();
-		sceneRequest = null; loading = false; SceneManager.activeName = "";
+		sceneRequest = null; loading = false; SceneManager.activeName = ""; Application.isQuitting = false;
 		Time.t = Time.fixedT = 0; Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
 		Time.frameCount = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
 	}

@@ -10,7 +10,7 @@ namespace UnityEngine {
 public static class Application {
 	public static string loadedLevelName => SceneManagement.SceneManager.GetActiveScene().name;
 	// set by Quit; the host ends the program when it sees it
-	public static bool isQuitting { get; private set; }
+	public static bool isQuitting { get; internal set; }
 	public static void Quit() => isQuitting = true;
 }
 

@@ -91,7 +91,9 @@ public static class Physics {
 		rb.acc = rb.dv = rb.angAcc = rb.dw = Vector3.zero;
 		if (rb.isKinematic) { rb.velocity = rb.angularVelocity = Vector3.zero; return; }
 		var t = rb.transform;
-		// rest on the first solid collider under the body's own solid colliders
+		// rest on the highest solid collider under the body's own solid colliders: the still world or a kinematic body,
+		// never a part of itself nor another moving body (bodies do not meet each other; resting on one that moves with
+		// or under it would lift both step after step)
 		var wheels = new List<WheelCollider>(); Bounds b = default; bool any = false;
 		foreach (var c in rb.GetComponentsInChildren<Collider>())
 			if (c.enabled && !c.isTrigger && c.attachedRigidbody == rb) {
@@ -103,7 +105,7 @@ public static class Physics {
 			var s = snap(); Vector3 top = new Vector3(b.center.x, b.max.y, b.center.z); float ground = float.NegativeInfinity;
 			for (int j = 0; j < s.cs.Count; j++) {
 				Vector3 l = s.lo[j], h = s.hi[j];
-				if (l.y > top.y || top.x < l.x || top.x > h.x || top.z < l.z || top.z > h.z || s.cs[j].isTrigger || ReferenceEquals(s.rbs[j], rb)) continue;
+				if (l.y > top.y || top.x < l.x || top.x > h.x || top.z < l.z || top.z > h.z || s.cs[j].isTrigger || s.rbs[j] && !s.rbs[j].isKinematic || s.cs[j].transform.IsChildOf(t)) continue;
 				if (Collider.Ray(s.shapes[j], top, Vector3.down, out float d, out _)) ground = Math.Max(ground, top.y - d);
 			}
 			float gap = b.min.y - ground;

@@ -40,11 +40,11 @@ public class Rigidbody : Component {
 	}
 	public Vector3 worldCenterOfMass => transform.position + transform.rotation * centerOfMass;
 
-	// a solid box of the body's own colliders' extent
+	// a solid box of the body's own solid colliders' extent (triggers add no mass, as in Unity)
 	Vector3 Inertia() {
 		var s = Vector3.one; bool any = false; Bounds b = default;
 		foreach (var c in GetComponentsInChildren<Collider>())
-			if (c.attachedRigidbody == this) { if (any) b.Encapsulate(c.bounds); else b = c.bounds; any = true; }
+			if (c.attachedRigidbody == this && !c.isTrigger) { if (any) b.Encapsulate(c.bounds); else b = c.bounds; any = true; }
 		if (any) s = b.size;
 		float k = mass / 12;
 		return new Vector3(k * (s.y * s.y + s.z * s.z) + 1e-4f, k * (s.x * s.x + s.z * s.z) + 1e-4f, k * (s.x * s.x + s.y * s.y) + 1e-4f);

@@ -7,7 +7,7 @@ public class AIBuildPlan : MonoBehaviour
 {
     public BaseSet homeBase;            //the player's base and its AI build points
     public AIPlan plan;            //the train and talent plan picked for the faction
-    public int[] buildPlan;            //the base buildings in order: resource center, barracks, factory, T2, airfield, T3
+    private int[] buildPlan;            //the base buildings in order: resource center, barracks, factory, T2, airfield, T3
 
     private float buildTime = 60f;            //time a worker has to start a building
     private PlayerManager playerManager;
@@ -70,29 +70,29 @@ public class AIBuildPlan : MonoBehaviour
         }
         frame = 1;
 
-        build();
-        train();
+        if (!build()) train();            //training waits while the plan saves up for a building
         useTalent();
     }
 
-    private void build()            //the first building of the plan the player does not have yet
+    private bool build()            //the first building of the plan the player does not have yet; true if the funds lack for it
     {
-        if (buildTask.started && buildTask.step != AIBuildTaskStep.End) return;            //the last task still runs
+        if (buildTask.started && buildTask.step != AIBuildTaskStep.End) return false;            //the last task still runs
 
         List<GameObject> workers = tm.getAllConstructors(playerManager.playerId);
-        if (workers.Count == 0) return;
+        if (workers.Count == 0) return false;
 
         for (int i = 0; i < buildPlan.Length; i++)
         {
-            if ((i >= 3 && gameTime < Config.AI_T2_BUILDING_TIME) || (i >= 5 && gameTime < Config.AI_T3_BUILDING_TIME)) return;            //T2 and T3 wait their time
+            if ((i >= 3 && gameTime < Config.AI_T2_BUILDING_TIME) || (i >= 5 && gameTime < Config.AI_T3_BUILDING_TIME)) return false;            //T2 and T3 wait their time
 
             if (tm.pickBuildingList(playerManager.playerId, buildPlan[i], false, "NFBuilding").Count == 0)
             {
                 buildTask.worker = workers[0];
                 buildTask.StartTask(UnitData.ud.getUnitData(buildPlan[i]).price, workerType, buildTime, homeBase, buildPlan[i]);
-                return;
+                return buildTask.step == AIBuildTaskStep.End && buildTask.result == AIBuildTaskResult.FailNotEnoughFunds;
             }
         }
+        return false;
     }
 
     private void train()            //a worker if there is none, else the next unit of the train plan
@@ -105,9 +105,10 @@ public class AIBuildPlan : MonoBehaviour
         if (plan.trainPlan.Length == 0) return;
 
         int unitType = plan.trainPlan[trainIndex];
-        if ((!plan.useBomber && GameTool.isBomberUnit(unitType)) || trainUnit(unitType) || trainTask.result == AITrainTaskResult.FailNotHaveFactory)
+        if ((!plan.useBomber && GameTool.isBomberUnit(unitType)) || trainUnit(unitType)
+            || trainTask.result == AITrainTaskResult.FailNotHaveFactory || trainTask.result == AITrainTaskResult.FailNotEnoughSlot)
         {
-            trainIndex = (trainIndex + 1) % plan.trainPlan.Length;            //trained, or not possible yet: go on with the plan
+            trainIndex = (trainIndex + 1) % plan.trainPlan.Length;            //trained, or not possible now: go on with the plan
         }
     }
 

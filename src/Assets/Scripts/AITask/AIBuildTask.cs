@@ -50,7 +50,7 @@ public class AIBuildTask : MonoBehaviour
             {
                 startTimer -= Time.fixedDeltaTime;            //持續執行
 
-                if ((buildingType == 201) || (buildingType == 211))            //如果是軍事建築
+                if (GameTool.isResourceBuilding(buildingType))            //如果是軍事建築
                 {
                     //確認是否開始建造
                     isBuildStart = resourcePoint.hasBuilding;
@@ -73,6 +73,7 @@ public class AIBuildTask : MonoBehaviour
                 }
                 else            //如果是其他建築
                 {
+                    isBuildStart = currentPreview == null;            //Build.StartBuild destroys the preview once the building is placed
                     if (!isBuildStart)            //如果還沒開始建造
                     {
                         return;            //退出動作

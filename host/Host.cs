@@ -1,0 +1,180 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+// The Unity player's part: starts the first scene, feeds keyboard, mouse and VR controller, and prints the screen.
+public static class Host
+{
+	const float FrameTime = 1f / 60f;
+
+	// variant: null, or the name of one of Option's static bool flags (runVR, isTesting, isMakingMovie) to set.
+	public static void Start(string variant)
+	{
+		if (!string.IsNullOrEmpty(variant))
+		{
+			FieldInfo flag = typeof(Option).GetField(variant, BindingFlags.Public | BindingFlags.Static);
+			if (flag == null || flag.FieldType != typeof(bool))
+				throw new ArgumentException("unknown build variant: " + variant);
+			flag.SetValue(null, true);
+		}
+		EngineLoop.sceneBuilder = Scenes.Build;
+		Input.SetMousePosition(new Vector3(Screen.width / 2, Screen.height / 2, 0));
+		SceneManager.LoadScene("MainPage");
+		Step();
+	}
+
+	// Runs one typed command (see README); false once the game should end.
+	public static bool Execute(string commandLine, TextWriter output)
+	{
+		string[] a = commandLine.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (a.Length == 0)
+			return true;
+		try
+		{
+			switch (a[0].ToLowerInvariant())
+			{
+				case "wait": EngineLoop.Run(F(a[1])); break;
+				case "key": Tap(v => Input.SetKey(Key(a[1]), v)); break;
+				case "hold": Input.SetKey(Key(a[1]), true); Step(); break;
+				case "release": Input.SetKey(Key(a[1]), false); Step(); break;
+				case "mouse": Input.SetMousePosition(new Vector3(F(a[1]), F(a[2]), 0)); break;
+				case "click":
+					int b = Array.IndexOf(new[] { "left", "right", "middle" }, a[1].ToLowerInvariant());
+					if (b < 0)
+						throw new FormatException();
+					if (a.Length > 3)
+						Input.SetMousePosition(new Vector3(F(a[2]), F(a[3]), 0));
+					Tap(v => Input.SetMouseButton(b, v));
+					break;
+				case "drag":
+					Vector3 from = new Vector3(F(a[1]), F(a[2]), 0), to = new Vector3(F(a[3]), F(a[4]), 0);
+					Input.SetMouseButton(0, true);
+					for (int i = 0; i <= 10; i++)
+					{
+						Input.SetMousePosition(Vector3.Lerp(from, to, i / 10f));
+						Step();
+					}
+					Input.SetMouseButton(0, false);
+					Step();
+					break;
+				case "scroll": Input.SetScroll(F(a[1])); Step(); break;
+				case "button": PressButton(string.Join(" ", a.Skip(1)), output); break;
+				case "vr": ulong mask = VrButton(a[1]); Tap(v => SteamVR_Controller.SetButton(mask, v)); break;
+				case "vraxis": SteamVR_Controller.SetAxis(new Vector2(F(a[1]), F(a[2]))); break;
+				case "show": Show(output); break;
+				case "quit": return false;
+				default: output.WriteLine("unknown command: " + a[0]); break;
+			}
+		}
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+		{
+			output.WriteLine("bad command: " + commandLine);
+		}
+		return !Application.isQuitting;
+	}
+
+	// a frame the host plays: the pressed-down and released flags of keys and VR buttons last this one frame
+	static void Step()
+	{
+		EngineLoop.Frame(FrameTime);
+		SteamVR_Controller.EndFrame();
+	}
+
+	// pressed for one frame, released the next
+	static void Tap(Action<bool> press)
+	{
+		press(true);
+		Step();
+		press(false);
+		Step();
+	}
+
+	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+	static ulong VrButton(string name)
+	{
+		switch (name.ToLowerInvariant())
+		{
+			case "trigger": return SteamVR_Controller.ButtonMask.Trigger;
+			case "menu": return SteamVR_Controller.ButtonMask.ApplicationMenu;
+			case "grip": return SteamVR_Controller.ButtonMask.Grip;
+			case "touchpad": return SteamVR_Controller.ButtonMask.Touchpad;
+		}
+		throw new FormatException("VR buttons: trigger, menu, grip, touchpad");
+	}
+
+	static KeyCode Key(string name) => (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+
+	// A click on the UI button NAME: the pointer comes over it, clicks, and leaves.
+	static void PressButton(string name, TextWriter output)
+	{
+		GameObject go = GameObject.Find(name);
+		Button button = go ? go.GetComponent<Button>() : null;
+		if (button == null)
+		{
+			output.WriteLine("no button " + name);   // none shown by that name
+			return;
+		}
+		PointerEventData pointer = new PointerEventData(null);
+		try
+		{
+			foreach (IPointerEnterHandler h in go.GetComponents<Component>().OfType<IPointerEnterHandler>())
+				h.OnPointerEnter(pointer);
+			button.onClick.Invoke();
+			foreach (IPointerExitHandler h in go.GetComponents<Component>().OfType<IPointerExitHandler>())
+				h.OnPointerExit(pointer);
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);   // as Unity's event system does, the game goes on
+		}
+		Step();
+	}
+
+	// The screen: scene name, the UI texts shown (not those of panels put off the screen), and the units,
+	// buildings and fire bases with where they are.
+	public static void Show(TextWriter output)
+	{
+		output.WriteLine("scene " + SceneManager.GetActiveScene().name);
+		foreach (GameObject go in EngineLoop.SceneObjects.ToList())
+		{
+			Text text = go ? go.GetComponent<Text>() : null;
+			if (text && text.isActiveAndEnabled && !string.IsNullOrEmpty(text.text) && Drawn(go.transform))
+				output.WriteLine("text " + go.name + ": " + text.text.Replace("\n", " | "));
+		}
+		Camera cam = Camera.main;
+		foreach (string tag in new[] { "NFUnit", "NFBuilding", "NFFirebase" })
+			foreach (GameObject go in GameObject.FindGameObjectsWithTag(tag))
+			{
+				Vector3 p = go.transform.position;
+				UnitStatusControl unit = go.GetComponent<UnitStatusControl>();
+				string line = tag + " " + go.name + (unit ? " player " + unit.playerId : "") + " at " + V(p);
+				if (cam)
+				{
+					Vector3 s = cam.WorldToScreenPoint(p);
+					line += string.Format(CultureInfo.InvariantCulture, " screen ({0:0}, {1:0}){2}", s.x, s.y, s.z < 0 ? " behind" : "");
+				}
+				output.WriteLine(line);
+			}
+	}
+
+	// not scaled away, not on a canvas turned off, not on a panel put off the screen
+	static bool Drawn(Transform t)
+	{
+		Vector3 at = t.position, scale = t.lossyScale;
+		if (scale.x == 0 || scale.y == 0 || t.gameObject.layer == 5 && (Mathf.Abs(at.x - Screen.width / 2) > Screen.width || Mathf.Abs(at.y - Screen.height / 2) > Screen.height))
+			return false;
+		for (; t; t = t.parent)
+			if (t.GetComponent<Canvas>() is Canvas c && !c.enabled)
+				return false;
+		return true;
+	}
+
+	static string V(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "({0:0.#}, {1:0.#}, {2:0.#})", v.x, v.y, v.z);
+}

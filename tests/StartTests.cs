@@ -1,0 +1,22 @@
+using Xunit;
+
+// jobs 1 and 3: the splash leads to the start page, and a 1v1 skirmish starts with both players' worker and command centre
+public class StartTests
+{
+	[Fact]
+	public void SplashThenStartPageThenSkirmish()
+	{
+		Game.Start();
+		Assert.Contains("scene MainPage", Game.Do("show"));
+		string start = Game.Do("wait 7", "show");
+		Assert.Contains("scene StartPage01", start);
+		string map = Game.Do("button Map105", "button Start1V1", "wait 6", "show");
+		Assert.Contains("scene Railway", map);
+		Assert.Contains("ResourceText: 6000", map);
+		Assert.Contains("PopulationText: 2 / 200", map);
+		Assert.Matches("NFUnit .* player 1 ", map);
+		Assert.Matches("NFUnit .* player 2 ", map);
+		Assert.Matches("NFBuilding .* player 1 ", map);
+		Assert.Matches("NFBuilding .* player 2 ", map);
+	}
+}
