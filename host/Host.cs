@@ -65,7 +65,17 @@ public static class Host
 					break;
 				case "scroll": Input.SetScroll(F(a[1])); Step(); break;
 				case "button": PressButton(string.Join(" ", a.Skip(1)), output); break;
-				case "vr": ulong mask = VrButton(a[1]); Tap(v => SteamVR_Controller.SetButton(mask, v)); break;
+				case "slider": MoveSlider(a[1], F(a[2]), output); break;
+				case "vr":   // tapped, or held down / let up
+					ulong mask = VrButton(a[1]);
+					if (a.Length > 2 && (a[2] == "down" || a[2] == "up"))
+					{
+						SteamVR_Controller.SetButton(mask, a[2] == "down");
+						Step();
+					}
+					else
+						Tap(v => SteamVR_Controller.SetButton(mask, v));
+					break;
 				case "vraxis": SteamVR_Controller.SetAxis(new Vector2(F(a[1]), F(a[2]))); break;
 				case "show": Show(output); break;
 				case "quit": return false;
@@ -82,8 +92,21 @@ public static class Host
 	// a frame the host plays: the pressed-down and released flags of keys and VR buttons last this one frame
 	static void Step()
 	{
+		if (Option.runVR)
+			AimVr();
 		EngineLoop.Frame(FrameTime);
 		SteamVR_Controller.EndFrame();
+	}
+
+	// The VR build's right controller points at what the mouse shows in the headset's view (the ground there).
+	static void AimVr()
+	{
+		mainCamera mc = UnityEngine.Object.FindObjectOfType<mainCamera>();
+		if (mc == null || !mc.viveRight || !mc.viveCamera)
+			return;
+		Ray ray = mc.viveCamera.ScreenPointToRay(Input.mousePosition);
+		RaycastHit hit;
+		mc.viveRight.transform.LookAt(Physics.Raycast(ray, out hit, Mathf.Infinity, 1 << 16) ? hit.point : ray.GetPoint(1000));
 	}
 
 	// pressed for one frame, released the next
@@ -137,6 +160,17 @@ public static class Host
 		Step();
 	}
 
+	// A drag of the slider NAME shown on the screen to VALUE (0 to 1).
+	static void MoveSlider(string name, float value, TextWriter output)
+	{
+		Slider slider = EngineLoop.SceneObjects.Where(g => g && g.name == name && Drawn(g.transform)).Select(g => g.GetComponent<Slider>()).FirstOrDefault(s => s && s.isActiveAndEnabled);
+		if (slider == null)
+			output.WriteLine("no slider " + name);
+		else
+			slider.value = value;
+		Step();
+	}
+
 	// The screen: scene name, the UI texts shown (not those of panels put off the screen), and the units,
 	// buildings and fire bases with where they are.
 	public static void Show(TextWriter output)
@@ -145,9 +179,12 @@ public static class Host
 		foreach (GameObject go in EngineLoop.SceneObjects.ToList())
 		{
 			Text text = go ? go.GetComponent<Text>() : null;
-			if (text && text.isActiveAndEnabled && !string.IsNullOrEmpty(text.text) && Drawn(go.transform))
+			if (text && text.isActiveAndEnabled && !string.IsNullOrEmpty(text.text) && text.color.a > 0.05f && Drawn(go.transform))   // faded out: not seen
 				output.WriteLine("text " + go.name + ": " + text.text.Replace("\n", " | "));
 		}
+		// what is heard: each source playing its clip, at its loudness
+		foreach (AudioSource a in EngineLoop.SceneObjects.Where(g => g && g.activeInHierarchy).SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.enabled && a.isPlaying))
+			output.WriteLine(string.Format(CultureInfo.InvariantCulture, "sound {0}: {1} ({2:0.##})", a.name, a.clip.name, a.volume * AudioListener.volume));
 		Camera cam = Camera.main;
 		foreach (string tag in new[] { "NFUnit", "NFBuilding", "NFFirebase" })
 			foreach (GameObject go in GameObject.FindGameObjectsWithTag(tag))
@@ -160,11 +197,13 @@ public static class Host
 					Vector3 s = cam.WorldToScreenPoint(p);
 					line += string.Format(CultureInfo.InvariantCulture, " screen ({0:0}, {1:0}){2}", s.x, s.y, s.z < 0 ? " behind" : "");
 				}
-				output.WriteLine(line);
+				output.WriteLine(line + (unit && !(bool)isShown.GetValue(unit) ? " hidden" : ""));   // hidden: in the fog of war, not drawn
 			}
 	}
 
 	// not scaled away, not on a canvas turned off, not on a panel put off the screen
+	static readonly FieldInfo isShown = typeof(UnitStatusControl).GetField("isShown", BindingFlags.NonPublic | BindingFlags.Instance);
+
 	static bool Drawn(Transform t)
 	{
 		Vector3 at = t.position, scale = t.lossyScale;

@@ -100,6 +100,12 @@ public static class Make
 		return Enumerable.Range(0, n).Select(i => Art<T>()).ToArray();
 	}
 
+	// A sound clip lasting that many seconds (a blank one lasts none: over as soon as it starts).
+	public static AudioClip Clip(string name, float seconds)
+	{
+		return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+	}
+
 	// Sets fields (public or serialized private) by name: Set(c, "name1", value1, "name2", value2, ...).
 	public static T Set<T>(T o, params object[] nameValues)
 	{

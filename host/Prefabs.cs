@@ -119,15 +119,26 @@ public static class Prefabs
 			Go("Body", t);
 			Go<AudioSource>("FootSound", t);
 			Go<AudioSource>("WeaponSound", t);
+			Add<InfantryCommander>(go);
+			Add<Infantry>(go).speed = 5;   // before the gun: it takes its place in a fire base before the gun checks it is there
+			// the weapon of its kind, as UnitData tells them: the missile infantry (92 against air and ground, 94 against
+			// vehicles) fire homing missiles, the others rifles, the grenadier (95) also rifle grenades
 			MainGun gun = Add<MainGun>(go);
+			bool missile = type == 92 || type == 94;
+			gun.type = missile ? 1 : 0;
+			gun.name = d.name + (missile ? " Missile" : " Rifle");
+			gun.attackTargetType = type == 92 ? 3 : 1;
 			gun.range = d.guardRange > 0 ? d.guardRange * 0.6f : 50;
-			gun.shootDelay = 1;
-			gun.bullet = Bullet(20, 1);
+			gun.shootDelay = missile ? 4 : 1;
+			gun.fireTime = 0.2f;
+			gun.fireSound = gun.grenadeSound = new[] { Clip("Rifle", 0.3f) };
+			gun.bullet = missile ? null : Bullet(type == 91 ? 60 : 20, 1);
+			gun.missile = missile ? Rocket(d.name + " Missile", 150, 2).gameObject : null;
+			gun.grenade = Rocket("Rifle Grenade", 80, 3).gameObject;
+			gun.unlockGrenade = type == 95;
 			gun.gunfire = Go<ParticleSystem>("Gunfire", t, new Vector3(0, 1.5f, 0.5f)).transform;
 			gun.rifleMuzzle = gun.gunfire;
 			gun.grenadeMuzzle = gun.gunfire;
-			Add<InfantryCommander>(go);
-			Add<Infantry>(go).speed = 5;
 			if (worker)
 				Add<Build>(go);
 		}
@@ -142,13 +153,16 @@ public static class Prefabs
 			s.tailWave = Go<ParticleSystem>("TailWave", t);
 			s.explosionPrefab = u.explosionPrefab;
 			Add<ShipCommander>(go);
-			Turret(weapon, d);
+			Weapons(weapon, d);
 			if (type == 82 || type == 88)
 				Deck(go, type == 82 ? 71 : 72, false);
 		}
 		else if (heli)
 		{
 			Propeller p = Add<Propeller>(go);
+			body.mass = 1;   // a light body in thick air: the rotor's push carries it at about 20 m/s and it turns onto its target
+			body.drag = 5;
+			body.angularDrag = 1;
 			p.body = Go("Body", t).transform;
 			p.main_Rotor_Transform = Go("MainRotor", p.body, new Vector3(0, 2, 0)).transform;
 			p.tail_Rotor_Transform = Go("TailRotor", p.body, new Vector3(0, 1, -5)).transform;
@@ -156,8 +170,8 @@ public static class Prefabs
 			Add<HelicopterDriver>(go);
 			Add<HelicopterCommander>(go);
 			if (type == 62)
-				Fill(Add<Carrier>(go), 1);
-			Turret(weapon, d);
+				Fill(Add<Carrier>(go), 3);   // the three fire base weapons it can carry
+			Weapons(weapon, d);
 		}
 		else if (jet)
 		{
@@ -195,7 +209,7 @@ public static class Prefabs
 			if (worker)
 				Add<Build>(go);
 			else
-				Turret(weapon, d);
+				Weapons(weapon, d);
 			if (GameTool.isAPCUnit(type))
 				Add<APC>(go).garrisonPoints = Enumerable.Range(0, 4).Select(i => Go("GarrisonPoint" + i, t, new Vector3(0, 0, -3 - i)).transform).ToList();
 		}
@@ -222,6 +236,7 @@ public static class Prefabs
 			gun.cannon = Go<AudioSource>("Cannon", go.transform, new Vector3(3, -1, 0)).transform;
 			gun.gunfire = Go<ParticleSystem>("Gunfire", gun.cannon);
 			gun.bullet = Bullet(120, 1);
+			gun.fireSound = new[] { Clip("GunshipCannon", 0.5f) };
 		}
 		else
 		{
@@ -230,12 +245,15 @@ public static class Prefabs
 			else
 				Add<BomberDriver>(go);
 			BombLauncher bombs = Add<BombLauncher>(go);
-			bombs.bullet = Bomb(300, 3);
+			// as UnitData describes them: the JDAM drops at once (4), MainGun's Su27 fires missiles at the marked target (6), the others bomb (1)
+			bombs.type = type == 106 ? 4 : type == 108 ? 6 : 1;
+			bombs.missileLaunchRange = 60;
+			bombs.bullet = type == 108 ? Rocket(d.name + " Missile").gameObject : Bomb(300, 3);
 			bombs.bombNum = 3;
 			bombs.dropRange = 20;
 			bombs.dropDistance = 10;
 			bombs.head = Go("Head", go.transform, new Vector3(0, 0, 5)).transform;
-			bombs.missilePoints = Enumerable.Range(0, 3).Select(i => Go("MissilePoint" + i, go.transform, new Vector3(2 * i - 2, -1, 0))).ToArray();
+			bombs.missilePoints = Enumerable.Range(0, 3).Select(i => Go("MissilePoint" + i, go.transform, new Vector3(2 * i - 2, -5, 0))).ToArray();   // under the plane's own damage box
 		}
 		return go;
 	}
@@ -286,7 +304,70 @@ public static class Prefabs
 	static void Voice(UnitVoice v)
 	{
 		foreach (string n in new[] { "What", "Yes", "Attack", "Ready", "Death", "Help" })
-			Set(v, n, new List<AudioClip> { Art<AudioClip>("Voices/" + n) });
+			Set(v, n, new List<AudioClip> { Clip(n, 1.5f) });
+	}
+
+	// The weapons of each kind as UnitData describes it: a cannon turret for most; a rocket launcher for the artillery
+	// and the rocket pickup (17 MLRS and 28 Scud fire ballistic rockets, 21 homing ones), a howitzer firing shells from
+	// its gun tubes (16 Gustaf); the gunships' rocket pods (homing for AH-64 and MBB, unguided for Mi-24) or gun tubes
+	// (65 Peace Fortress); besides, Thor's laser that stalls vehicles (13), Raider's Aegis (14) and the Guardian's laser
+	// Aegis (81) that shoot rockets down.
+	static void Weapons(Transform at, UnitDataSet d)
+	{
+		int type = d.unitType;
+		bool heli = GameTool.isGunshipUnit(type) && type != 62, guns = type == 16 || type == 65;
+		if (type == 16 || type == 17 || type == 21 || type == 28 || heli)
+		{
+			Component c = heli ? Add<RocketTurretHeli>(at.gameObject) : (Component)Add<RocketTurret>(at.gameObject);
+			Transform tubes = Go("TubeSet", at, new Vector3(0, 0.5f, 1)).transform;
+			Set(c, "name", d.name + (guns ? " Howitzer" : " Rockets"), "attackTargetType", type == 61 || type == 64 ? 3 : 1, "range", d.guardRange > 0 ? d.guardRange : 80f,
+				"mainWeapon", true, "isGunTube", guns, "BalisticVolleySpread", 3f, "prepareFireTime", 1f, "reloadTime", 1f,
+				"GuidanceType", type == 21 || type == 61 || type == 64 ? RocketGuidanceTypes.Homing : heli ? RocketGuidanceTypes.None : RocketGuidanceTypes.Ballistic,
+				"RocketTypesPrefab", guns ? Bullet(d.price / 20 + 40, 3) : Rocket(d.name + " Rocket", d.price / 20 + 60, 3).gameObject,
+				"cannons", Enumerable.Range(0, guns ? 2 : 0).Select(i =>
+				{
+					Cannon k = Go<Cannon>("Cannon" + i, tubes, new Vector3(i - 0.5f, 0, 1));
+					k.cannon = Go("Barrel", k.transform).transform;
+					k.fireSound = new[] { Clip("Howitzer", 0.5f) };
+					Add<AudioSource>(k.gameObject);
+					return k;
+				}).ToArray(),
+				"RocketTubes", Enumerable.Range(0, guns ? 0 : 4).Select(i => Go<RocketTube>("RocketTube" + i, tubes, new Vector3(0.5f * i - 0.75f, 0, 1))).ToArray());
+			if (!heli)
+				Set(c, "TubeSet", tubes, "addForceFactor", 1f, "isHowitzer", guns, "weaponType", guns ? 1 : 2, "RotationSpeed", 2000f, "rotateSpeedVt", 2000f);
+			Add<AudioSource>(at.gameObject);
+		}
+		else
+			Turret(at, d);
+		if (type == 13)
+		{
+			GameObject laser = Go("Laser", at, new Vector3(0, 1, 1));
+			LaserLauncher l = Add<LaserLauncher>(laser);
+			l.laserBeam = Beam(laser);
+			l.canInterupt = true;
+		}
+		if (type == 14 || type == 81)
+		{
+			GameObject aegis = Go("Aegis", at.parent, new Vector3(0, 3, -1));
+			Component a = type == 14 ? Add<AegisLauncher>(aegis) : (Component)Add<LaserAegisLauncher>(aegis);
+			Transform turret = Go("AegisTurret", aegis.transform).transform, cannon = Go<AudioSource>("AegisCannon", turret).transform;
+			Set(a, "turret", turret, "cannon", cannon, "firePoint", Go("FirePoint", cannon, new Vector3(0, 0, 1)).transform, "direction", Go("Direction", aegis.transform).transform,
+				"fireSound", new[] { Clip("Aegis", 0.3f) });
+			if (a is AegisLauncher al)
+				al.bullet = Get("AegisShell", () => { GameObject shell = Prefab("AegisShell"); Add<AegisShell>(shell); return shell; });
+			else
+				((LaserAegisLauncher)a).laserBeam = Beam(aegis);
+		}
+	}
+
+	// A laser beam: its emitter, its inner and outer lines and the glow where it hits.
+	static LaserBeam Beam(GameObject on)
+	{
+		Add<AudioSource>(on);
+		LaserBeam b = Add<LaserBeam>(on);
+		Fill(b);
+		b.LaserBeamColor = Color.red;
+		return b;
 	}
 
 	// A cannon turret firing the unit's shells at ground (and for anti-air kinds, air) targets in its range.
@@ -306,6 +387,8 @@ public static class Prefabs
 		t.gunfire = Go<ParticleSystem>("Gunfire", t.cannon, new Vector3(0, 0, 2));
 		t.bullet = Bullet(d.price / 10 + 50, d.armorType == 2 ? 2 : 1);
 		Add<AudioSource>(at.gameObject);
+		t.hiddenPart = Go("HiddenPart", t.cannonSet);   // the weapon kit the Modular Weapon talent shows
+		t.hiddenPart.SetActive(false);
 	}
 
 	static GameObject Bullet(int damage, int damageType)
@@ -324,17 +407,20 @@ public static class Prefabs
 		});
 	}
 
-	static Rocket Rocket(string name)
+	// A rocket or missile: flies for its life time, hits for its damage around where it explodes; tagged for the
+	// anti-rocket systems (Aegis) to find it.
+	static Rocket Rocket(string name, int damage = 150, int damageType = 2)
 	{
 		return Get("Rocket " + name, () =>
 		{
-			GameObject go = Prefab(name);
-			Add<BoxCollider>(go);
+			GameObject go = Prefab(name, "Rocket", 10);
+			Add<BoxCollider>(go).isTrigger = true;   // it meets the ground and the units' damage boxes as a trigger
 			Add<Rigidbody>(go);
 			foreach (string part in new[] { "Glow", "Flame", "Tail" })
 				Go<ParticleSystem>(part, go.transform);
 			Rocket r = Add<Rocket>(go);
-			Set(r, "explosionPrefab", Effect("Hit", false).transform);
+			Set(r, "explosionPrefab", Effect("Hit", false).transform, "damage", damage, "damageType", damageType, "damageArea", 3f, "lifeTime", 8f, "hp", 1);
+			r.missileTarget = Go("RocketTarget", go.transform).transform;   // set on the prefab: a rocket fired as soon as made steers by it
 			return go;
 		}).GetComponent<Rocket>();
 	}
@@ -364,7 +450,8 @@ public static class Prefabs
 		GameObject go = Prefab(d.name, firebase ? "NFFirebase" : "NFBuilding", UnitLayer);
 		Transform t = go.transform;
 		UnitStatusControl u = Add<UnitStatusControl>(go);
-		Set(u, "unitType", type, "isBuilding", true, "isFireBase", firebase, "selectFrameSize", 10f, "isNeutralBuilding", type >= 300 && type != 303);
+		Set(u, "unitType", type, "isBuilding", true, "isFireBase", firebase, "selectFrameSize", 10f, "isNeutralBuilding", type >= 300 && type != 303,
+			"initialHealth", d.life, "currentHealth", d.life);   // a neutral building keeps its prefab's HP (Awake skips UnitData for it)
 		u.unitAbilityList = abilities.ContainsKey(type) ? abilities[type].ToList() : new List<int>();
 		u.explosionPrefab = Effect("UnitExplosion", false).transform;
 		BoxCollider box = Add<BoxCollider>(go);   // for the mouse; units drive in and out of it
@@ -377,10 +464,13 @@ public static class Prefabs
 		b.isFireBase = firebase;
 		b.explosionPoint = Go("ExplosionPoint", t, new Vector3(0, 4, 0)).transform;
 		b.flamePoint1 = b.flamePoint2 = b.flamePoint3 = b.explosionPoint;
+		// a corner part of its roof that falls off as its HP drops under 3/4, 1/2 and 1/4
+		for (int i = 1; i <= 3; i++)
+			Set(b, "partGroup0" + i, new[] { Go<MeshRenderer>("Part" + i, t, new Vector3(6 * i - 12, 8, 6)).transform }, "partGroup0" + i + "Force", new[] { 500f });
 		Add<BuildingStatusControl>(go);
 		Add<AudioSource>(go);
 		foreach (string n in new[] { "What", "WhatInConstruction", "Yes", "Attack", "Ready" })
-			Set(Add<BuildingVoice>(go), n, Art<AudioClip>("Voices/Building" + n));
+			Set(Add<BuildingVoice>(go), n, Clip("Building" + n, 1.5f));
 		if (abilities.ContainsKey(type) && type > 200)
 		{
 			TrainUnit train = Add<TrainUnit>(go);
@@ -399,24 +489,30 @@ public static class Prefabs
 			Firebase f = Add<Firebase>(go);
 			f.createPoint = Go("CreatePoint", t, new Vector3(0, 0, 6)).transform;
 			f.relayPoint = Go("RelayPoint", t, new Vector3(0, 0, 12)).transform;
-			f.garrisonPoints = Enumerable.Range(0, 4).Select(i => Go("GarrisonPoint" + i, t, new Vector3(i % 2 == 0 ? -2 : 2, 3, i < 2 ? -2 : 2)).transform).ToList();
+			// eight places round its wall; the four facing its relay point are manned
+			f.garrisonPoints = Enumerable.Range(0, 8).Select(i => Go("GarrisonPoint" + i, t, Quaternion.Euler(0, 45 * i, 0) * new Vector3(0, 3, 4)).transform).ToList();
 			f.weaponIdList = new int[0];
-			Add<FireBaseCommander>(go);
+			// the carrier helicopter that flies a weapon bought for it in, and where each of the three weapons sits
+			f.carrier = new[] { Get(data.getUnitData(62).prefabId, () => Unit(62, data.getUnitData(62))).transform };
+			f.weaponPos = new[] { new Vector3(0, 8, 0), new Vector3(-3, 8, 0), new Vector3(3, 8, 0) };
+			Add<FireBaseCommander>(go).isCompleted = true;   // ticked on the prefab: nothing in the code sets it
 			Turret(Go("Turret", t, new Vector3(0, 6, 0)).transform, d);
 		}
 		if (type == 209)
 		{
 			ArtilleryField a = Add<ArtilleryField>(go);
 			Go("direction", t, new Vector3(0, 0, 10));
-			a.cannon = new[] { Go<AudioSource>("Cannon", t, new Vector3(0, 3, 0)).transform };
+			a.cannon = Enumerable.Range(0, 3).Select(i => Go<AudioSource>("Cannon" + (i + 1), t, new Vector3(-4 + 4 * i, 3, 0)).transform).ToArray();   // one for each tower
 			a.cannonBody = a.cannon;
-			a.audioSource = new[] { a.cannon[0].GetComponent<AudioSource>() };
-			a.gunfire = new[] { Go<ParticleSystem>("Gunfire", a.cannon[0]) };
-			a.status = new int[1];
-			a.prepareTimer = new float[1];
-			a.fireTimer = new float[1];
-			a.cannonTimer = new float[1];
-			a.rockets = new BombControl[1];
+			a.audioSource = a.cannon.Select(c => c.GetComponent<AudioSource>()).ToArray();
+			a.gunfire = a.cannon.Select(c => Go<ParticleSystem>("Gunfire", c)).ToArray();
+			a.firePoint = a.cannon.Select(c => Go("FirePoint", c).transform).ToArray();
+			a.fireSound = new[] { Art<AudioClip>("Sounds/ArtilleryFire1"), Art<AudioClip>("Sounds/ArtilleryFire2") };
+			a.status = new int[3];
+			a.prepareTimer = new float[3];
+			a.fireTimer = new float[3];
+			a.cannonTimer = new float[3];
+			a.rockets = new BombControl[3];
 			a.rocketPrefab = Bomb(200, 3).transform;
 		}
 		if (type == 205 || type == 215 || type == 225)
@@ -452,7 +548,7 @@ public static class Prefabs
 		{
 			SpaceShuttleLauncher launcher = Add<SpaceShuttleLauncher>(go);
 			GameObject shuttle = Go("SpaceShuttle", t, new Vector3(0, 10, 0));
-			Add<Rigidbody>(shuttle).isKinematic = true;
+			Add<Rigidbody>(shuttle).useGravity = false;   // held still until its engines push it up
 			Add<AudioSource>(shuttle);
 			Go<ParticleSystem>("Fire", shuttle.transform);
 			Add<SpaceShuttle>(shuttle).pushForce = new Vector3(0, 30, 0);
@@ -583,6 +679,7 @@ public static class Prefabs
 		f.content = Go<Text>("Content", go.transform);
 		f.textTime = 2;
 		f.textColor = Color.yellow;
+		f.repeat = path == Config.FLOATINGTEXT_FOR_TOWER_PATH;   // towers and refineries open theirs again every cycle
 		return go;
 	}
 
@@ -601,7 +698,7 @@ public static class Prefabs
 		ButtonHighlighter h = Add<ButtonHighlighter>(go);
 		h.highlightPart = Enumerable.Range(0, 4).Select(i => Go<Image>("Part" + i, go.transform).transform).ToArray();
 		h.highlightPartImage = h.highlightPart.Select(p => p.GetComponent<Image>()).ToArray();
-		h.highlightFrame = Arts<Sprite>(4);
+		h.highlightFrame = Arts<Sprite>(30);   // the 30 frames of its glow
 		return go;
 	}
 }

@@ -22,19 +22,13 @@ public static class Scenes
 		else if (name == "StartPage01")
 			Load(r => World(r, true, false));
 		else if (Maps.Contains(map))
-			Load(r => World(r, false, MapId(map) > 300));
+			Load(r => World(r, false, GameTool.getMapId(map) > 300));
 		else
 			return false;
 		return true;
 	}
 
 	static Texture2D Tex(int size) => new Texture2D(size, size, TextureFormat.ARGB32, false);
-
-	static int MapId(string map)
-	{
-		int id = GameTool.getMapId(map);
-		return id != 0 ? id : new[] { 301, 302, 303, 304 }.FirstOrDefault(i => MapData.getMapData(i).name == map);
-	}
 
 	// Builds the scene under an inactive root, wakes it whole, then lets its objects stand at the top
 	// (loaded by the engine, the scene wakes once the builder is done; called directly, when the root wakes).
@@ -87,11 +81,9 @@ public static class Scenes
 		MovieManager movieManager = Add<MovieManager>(manager);
 		MusicManager music = Add<MusicManager>(manager);
 		music.musicAudio = Add<AudioSource>(manager);
-		music.menuMusic = Art<AudioClip>("Music/Menu");
-		music.gameMusic = new List<AudioClip> { Art<AudioClip>("Music/Game1"), Art<AudioClip>("Music/Game2"), Art<AudioClip>("Music/Game3") };
+		music.menuMusic = Clip("Menu", 90);
+		music.gameMusic = new List<AudioClip> { Clip("Game1", 120), Clip("Game2", 150), Clip("Game3", 180) };
 		UISound uiSound = Add<UISound>(manager);
-		foreach (var f in typeof(UISound).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
-			f.SetValue(uiSound, Art<AudioClip>("Sounds/" + f.Name));
 		Add<HotkeyManager>(manager);
 		Add<BuildingGridManager>(manager);
 		Add<BuildingPlatformSet>(manager);
@@ -104,6 +96,9 @@ public static class Scenes
 		Add<GroupControl>(manager);
 		MapNodeThemeManager themes = Add<MapNodeThemeManager>(manager);
 		Warning warning = Add<Warning>(manager);
+		foreach (Component c in new Component[] { uiSound, warning })   // their clicks, mission sounds and spoken warnings
+			foreach (var f in c.GetType().GetFields().Where(f => f.FieldType == typeof(AudioClip)))
+				f.SetValue(c, Clip(f.Name, 1.5f));
 		AIPlans(Add<AIPlanSetting>(manager));
 		playerSet.buildNodeSet = Go("BuildNodeSet", manager.transform).transform;
 		playerSet.combatUnits = Arts<Sprite>(3);
@@ -181,7 +176,7 @@ public static class Scenes
 			tower.flag1Transform = Missions.Flag("Flag1", tower.transform);
 			tower.flag2Transform = Missions.Flag("Flag2", tower.transform);
 			Add<AudioSource>(tower.gameObject);
-			Add<TaticPoint>(tower.gameObject);
+			Add<TaticPoint>(tower.gameObject).isLand = true;   // on land: the computer's infantry companies go for it
 			Add<BoxCollider>(tower.gameObject).size = new Vector3(10, 20, 10);
 			tower.platform = Platform(root, "TowerPlatform" + (i + 1), tower.transform.position + new Vector3(20, 0, 0), 2);
 		}
@@ -189,7 +184,7 @@ public static class Scenes
 		MercenaryCamp[] camps = { Camp(root, "Camp1", new Vector3(-320, 0, 0), prefabs), Camp(root, "Camp2", new Vector3(320, 0, 0), prefabs) };
 		// neutral fire bases infantry can take, one before each side's base
 		foreach (float z in new[] { -150f, 150f })
-			placed.Add(() => Object.Instantiate(prefabs.building301, new Vector3(60, 0, z), Quaternion.identity));
+			placed.Add(() => Object.Instantiate(prefabs.building301, new Vector3(60, 0, z), Quaternion.identity).GetComponent<UnitStatusControl>().isPreBuilded = true);   // stands built on the map
 		BaseSet[] bases = new BaseSet[4];
 		for (int i = 0; i < 4; i++)
 			bases[i] = Base(root, i + 1, towers, camps);
@@ -222,7 +217,7 @@ public static class Scenes
 		// the page control, the movies, the campaign
 		GameObject total = Go("TotalControl", root);
 		Add<PageControl>(total);
-		Add<TestFrame>(total).startUnitTypes = new[] { 11, 13, 93 };
+		Add<TestFrame>(total).startUnitTypes = new[] { 11, 13, 93, 93, 22, 61 };   // tanks, two riflemen, an APC, a helicopter
 		MovieTool movieTool = Go<MovieTool>("MovieTool", root);
 		movieTool.landUnitSummonPoint = Go("LandUnitSummonPoint", movieTool.transform, new Vector3(0, 0, -330)).transform;
 		movieTool.navyUnitSummonPoint = Go("NavyUnitSummonPoint", movieTool.transform, new Vector3(0, 0, -380)).transform;
@@ -242,6 +237,9 @@ public static class Scenes
 		// the game UI
 		Transform canvas = Ui("Canvas_Normal", root, 960, 540, 1920, 1080).transform;
 		Add<Canvas>(canvas.gameObject);
+		MapSettings mapSettings = Go<MapSettings>("MapSettings", root);   // the map's settings: its manager, canvas and ground
+		mapSettings.manager = manager.transform;
+		mapSettings.canvas = canvas;
 		mc.fadeMask = Ui<Image>("FadeMask", canvas).gameObject;
 		initializeMap.leftUIPanel = Ui("LeftUIPanel", canvas, -860, -440).transform;
 		initializeMap.rightUIPanel = Ui("RightUIPanel", canvas, 760, -440).transform;
@@ -275,6 +273,9 @@ public static class Scenes
 
 		UnitDetail detail = Ui<UnitDetail>("UnitDetailPanel", canvas, 0, -440);
 		DetailPanel(detail, mc);
+		// the order buttons: attack-move, reverse, select combat units, get in, get out, stop
+		AbilityUI orders = Ui<AbilityUI>("NormalPanel", canvas, 300, -380);
+		orders.upperButton = Enumerable.Range(1, 6).Select(i => Btn("OrderButton" + i, orders.transform, () => orders.ClickUpperButton(i), "", -175 + 50 * i, 0)).ToList();
 		Transform vr = Option.runVR ? Ui("Canvas_SteamVR", root, 960, 540, 1920, 1080).transform : null;
 		ShortCast shortCast = Ui<ShortCast>("SupportPanel", vr ?? right, 0, 150);
 		shortCast.buttons = Enumerable.Range(0, 4).Select(i => Btn("SupportButton" + (i + 1), shortCast.transform, () => shortCast.clickButton(i), "", -150 + 100 * i, 0)).ToArray();
@@ -338,7 +339,7 @@ public static class Scenes
 		}
 		network.radarSystem = radar;
 
-		Transform missionInfo = Ui("MissionInfoPanel", canvas, -760, 100).transform;
+		Transform missionInfo = Ui("MissionInfoPanel", vr ?? canvas, -760, 100).transform;   // on the canvas the build shows
 		Txt("MissionTimeTitle", missionInfo, "", 0, 40);
 		Add<TimeWriter>(Txt("MissionTimeBoard", missionInfo, "", 0, 20).gameObject);
 		for (int i = 1; i <= 3; i++)
@@ -347,7 +348,7 @@ public static class Scenes
 			Ui<Image>("MissionIcon" + i, row, -80, 0);
 			Txt("MissionDescription" + i, row, "", 40, 0);
 		}
-		Txt("Tip", Ui<Image>("MissionTipPanel", canvas, 0, 200).transform);
+		Txt("Tip", Ui<Image>("MissionTipPanel", vr ?? canvas, 0, 200).transform);
 		network.taskPanel = missionInfo;
 
 		if (startPage)
@@ -444,9 +445,10 @@ public static class Scenes
 		string[] sets = { "", "_2", "_3" };
 		foreach (string s in sets)
 		{
-			Set(b, "aiBarracks" + s, Places(t, "Barracks" + s, 4, -60, 40), "aiFactory" + s, Places(t, "Factory" + s, 4, 60, 40),
-				"aiAirField" + s, Places(t, "AirField" + s, 2, 0, 70), "aiGuardTowerLight" + s, Places(t, "GuardTowerLight" + s, 4, -30, 90),
-				"aiGuardTowerHeavy" + s, Places(t, "GuardTowerHeavy" + s, 4, 30, 90), "aiT2" + s, point("T2" + s, new Vector3(-30, 0, -30)), "aiT3" + s, point("T3" + s, new Vector3(30, 0, -30)));
+			// within Config.BUILD_RANGE of the command centre, 20 m apart, clear of it and of the resource point
+			Set(b, "aiBarracks" + s, Places(t, "Barracks" + s, 4, -60, -20), "aiFactory" + s, Places(t, "Factory" + s, 4, 40, -20),
+				"aiAirField" + s, Places(t, "AirField" + s, 2, 0, -60), "aiGuardTowerLight" + s, Places(t, "GuardTowerLight" + s, 4, -20, 40),
+				"aiGuardTowerHeavy" + s, Places(t, "GuardTowerHeavy" + s, 4, 20, 20), "aiT2" + s, point("T2" + s, new Vector3(-20, 0, -40)), "aiT3" + s, point("T3" + s, new Vector3(20, 0, -40)));
 		}
 		return b;
 	}
@@ -488,7 +490,7 @@ public static class Scenes
 
 	static Transform[] Places(Transform parent, string name, int n, float x, float z)
 	{
-		return Enumerable.Range(0, n).Select(i => Go(name + (i + 1), parent, new Vector3(x + (i % 2) * 25, 0, z + (i / 2) * 25)).transform).ToArray();
+		return Enumerable.Range(0, n).Select(i => Go(name + (i + 1), parent, new Vector3(x + (i % 2) * 20, 0, z + (i / 2) * 20)).transform).ToArray();
 	}
 
 	static ResourcePoint Resource(Transform at, bool harbor)
@@ -523,11 +525,11 @@ public static class Scenes
 	{
 		MovieTask m = Go<MovieTask>(name, parent, pos);
 		m.targetNode = Go("targetNode", m.transform, Vector3.zero).transform;
-		m.cameraNode = Go("cameraNode", m.transform, new Vector3(20, 12, -25)).transform;
+		m.cameraNode = Go("cameraNode", m.targetNode, new Vector3(20, 12, -25)).transform;   // turning the target node takes the camera round it
 		m.isMenuMovie = menu;
 		m.isLooping = menu;
 		m.movieTime = menu ? 600 : Config.END_GAME_MOVIE_TIME;
-		m.angleSpeed = 5;
+		m.angleSpeed = 0.2f;
 		return m;
 	}
 
@@ -569,6 +571,8 @@ public static class Scenes
 		foreach (string n in new[] { "armorTypeTitle", "unitName", "unitTypeName", "unitType", "armorType", "weapon1DamageTitle", "weapon1TypeTitle", "weapon1TargetTitle",
 			"weapon1Name", "weapon1Damage", "weapon1Type", "weapon1Target", "weapon2DamageTitle", "weapon2TypeTitle", "weapon2TargetTitle", "weapon2Name", "weapon2Damage", "weapon2Type", "weapon2Target" })
 			Set(d, n, Txt(n, d.singleUnitFrame, "", 150, 0));
+		d.singleIconHPBar = Bar("singleIconHPBar", d.singleUnitFrame, 0, -40);
+		d.singleIconHPBar.showText = true;   // the selected unit's HP written on its bar
 		for (int i = 0; i < 12; i++)
 		{
 			int index = i;
@@ -655,14 +659,19 @@ public static class Scenes
 	{
 		Transform t = mc.transform;
 		mc.viveHead = Go<SteamVR_TrackedObject>("CameraHead", t, Vector3.zero, "MainCamera");
+		mc.viveHead.transform.localRotation = Quaternion.Euler(40, 0, 0);   // the player looks down at the battlefield
 		mc.viveCamera = Add<Camera>(mc.viveHead.gameObject);
 		mc.viveLeft = Go<SteamVR_TrackedObject>("ControllerLeft", t, new Vector3(-0.3f, -0.5f, 0.3f));
 		mc.viveRight = Go<SteamVR_TrackedObject>("ControllerRight", t, new Vector3(0.3f, -0.5f, 0.3f));
 		mc.viveRight.index = SteamVR_TrackedObject.EIndex.Device2;
 		mc.vrSelectionBox = Go<VRSelectionBox>("VRSelectionBox", t);
-		mc.vrSelectionBoxAdvanced = Go<VRSelectionBoxAdvanced>("VRSelectionBoxAdvanced", mc.viveRight.transform);
-		mc.vrSelectionMirror = Go("VRSelectionMirror", t).transform;
 		mc.vrSelectionMirrorPoint = Go("VRSelectionMirrorPoint", t).transform;
+		// the selection mirror: a wide plane (layer 31) before the player, crossed by the head's and the controller's rays
+		mc.vrSelectionMirror = Go("VRSelectionMirror", mc.vrSelectionMirrorPoint, new Vector3(0, 0, 20), null, 31).transform;
+		BoxCollider mirror = Add<BoxCollider>(mc.vrSelectionMirror.gameObject);
+		mirror.size = new Vector3(400, 400, 0.1f);
+		mirror.isTrigger = true;
+		mc.vrSelectionBoxAdvanced = Go<VRSelectionBoxAdvanced>("VRSelectionBoxAdvanced", mc.vrSelectionMirror);
 		foreach (string n in new[] { "vrMoveArrow", "vrAttackMoveArrow", "vrHoverArrow", "vrHoverAttackArrow", "vrHoverUpgradeArrow" })
 			Set(mc, n, Prefabs.Arrow(n, t));
 	}

@@ -635,7 +635,7 @@ public class GameTool : MonoBehaviour {
 		UnitDataSet unitData;
 		string prefabId = string.Empty;
 		unitData = UnitData.ud.getUnitData (unitTypeInput);
-		prefabId = unitData.prefabId;
+		prefabId = unitData.path;
 
 		Transform newTransform = GameObject.Instantiate (unitPrefabManager.getUnitPrefab (prefabId), pos, rotation);
 

@@ -173,7 +173,7 @@ public class MapData : MonoBehaviour {
                 mapDictionary.Add("Winter Hunting", 9);
                 mapDictionary.Add("Sand Storm", 10);
                 mapDictionary.Add("Fog of War", 11);
-                mapDictionary.Add("Lights Out", 12);
+                mapDictionary.Add("Lights out", 12);
                 mapDictionary.Add("Town Center", 13);
             }
             int index;

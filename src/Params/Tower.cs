@@ -98,6 +98,7 @@ public class Tower : MonoBehaviour {
 		if(!nm.isGameStarted()){
 			return;
 		}
+		currentPlayerId = playerSet.currentPlayerId;
 		if(frame<25){
 			frame++;
 		}

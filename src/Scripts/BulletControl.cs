@@ -29,7 +29,7 @@ public class BulletControl : MonoBehaviour
 	BoxCollider box;
 	ToolManager tm;
 
-	public void Start()
+	public void Awake()
 	{
 		box = GetComponent<BoxCollider>();
 		box.enabled = false;

@@ -72,6 +72,8 @@ public class HelicopterDriver : MonoBehaviour
 	public void stop()
 	{
 		Brake ();
+		if (!p.isArrival())
+			SetTarget(transform.position);
 	}
 
 	public bool isArrive()

@@ -36,7 +36,7 @@ public class EndGamePanel : MonoBehaviour {
     private bool breakRecord;
 
     // Use this for initialization
-    void Start () {
+    void Awake () {
         tempColor = endGameText.color;
         tempColor.a = 0;
 

@@ -78,6 +78,7 @@ public class PageControl : MonoBehaviour {
 
 		if(pageStatus == (int)GameStatus.GAME_PAGE)
 		{
+			PlayerPrefs.SetString("IsSingleGame", "Yes");
 			this.StartGame();
 			GameTool.getManagerTransform().GetComponent<NetworkManager>().StartGame();
 		}

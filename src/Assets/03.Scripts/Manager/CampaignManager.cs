@@ -100,7 +100,7 @@ public class CampaignManager : MonoBehaviour
 
         if (GameTool.isBuilding(unitId))
         {
-            loadString = data.prefabId;
+            loadString = data.path;
         }
         else
         {

@@ -127,7 +127,7 @@ public class AdvancedUI : MonoBehaviour
 	void Start ()
     {
         loadOptionValue();
-        saveOptionValue(true);
+        saveOptionValue(false);
         updateMapTitleText();
 
         this.mapChallengeStartColor = this.mapChallenge.color;
