@@ -60,6 +60,7 @@ public static class Host
 						Input.SetMousePosition(Vector3.Lerp(from, to, i / 10f));
 						Step();
 					}
+					Step();   // held still at the end a moment, as a hand does, so the units check the whole box
 					Input.SetMouseButton(0, false);
 					Step();
 					break;

@@ -198,6 +198,7 @@ public static class Scenes
 		Add<AudioListener>(camObject);
 		mainCamera mc = Add<mainCamera>(camObject);
 		Add<gui>(camObject).cursorMaterial = Art<Material>("Materials/Cursor");
+		Add<gui>(camObject).hoverEnterCursor = Arts<Texture>(4);   // the enter cursor's four frames
 		foreach (string sound in new[] { "shortCastSound", "mainCameraUISound", "mainCameraUISound2", "mainCameraUISound3", "mainCameraTaskSound",
 			"mainCameraBuildingVoice", "mainCameraUnitVoice", "mainCameraWarningSound", "highlightButtonSound" })
 			Go<AudioSource>(sound, camObject.transform);
@@ -352,7 +353,7 @@ public static class Scenes
 		network.taskPanel = missionInfo;
 
 		if (startPage)
-			StartMenus(root);
+			StartMenus(root, movieTool, camera);
 	}
 
 	// A game info panel: resources, population, game time, help (the VR one: attack-move and camera
@@ -588,8 +589,9 @@ public static class Scenes
 	}
 
 	// The start page's menus, on their own canvas (the game UI hides during the menu movie): options, skirmish
-	// 1v1 and 2v2 set-up, challenge maps.
-	static void StartMenus(Transform root)
+	// 1v1 and 2v2 set-up, challenge maps; and the showcase (F1-F4 pick a unit's captions, Space puts the menus
+	// away, turns the camera round the menu movie's unit and types the captions out, Space again brings the menus back).
+	static void StartMenus(Transform root, MovieTool movieTool, Camera camera)
 	{
 		Transform canvas = Ui("Canvas_StartPage", root, 960, 540, 1920, 1080).transform;
 		Add<Canvas>(canvas.gameObject);
@@ -652,6 +654,14 @@ public static class Scenes
 		ui.bestRecordTimer = Ui<TimeWriter>("BestRecordTimer", t, 0, -200);
 		Add<Text>(ui.bestRecordTimer.gameObject);
 		Fill(ui);
+		UnitShowcase showcase = Go<UnitShowcase>("UnitShowcase", root);
+		showcase.panel = t;
+		showcase.cm = camera;
+		showcase.createPoint = movieTool.landUnitSummonPoint;
+		showcase.targetPoint = movieTool.menuMovies[1].targetNode;
+		showcase.rotateSpeed = 0.2f;
+		showcase.description = new[] { "", "", "", "" };
+		showcase.text = Enumerable.Range(1, 4).Select(i => Txt("ShowcaseLine" + i, canvas, "", -600, -300 - 30 * i)).ToArray();
 	}
 
 	// The SteamVR rig the VR build plays with: head, two hands, their selection boxes and arrows.

@@ -20,7 +20,7 @@ public static class Game
 			d.Key.SetValue(null, d.Value);
 		EngineLoop.Reset();
 		PageControl.pageStatus = (int)GameStatus.START_PAGE;
-		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "ac3-tests-prefs.json");
+		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "ac3-tests-prefs-" + System.Environment.ProcessId + ".json");
 		PlayerPrefs.DeleteAll();
 		Host.Start(variant);
 	}

@@ -119,7 +119,6 @@ public class InfantryCommander : Commander   //Concrete Implementor
         currentPlayerId = PlayerPrefs.GetString("playerId");
         infantry.enabled = true;
         mainGun.enabled = true;
-        movelock = true;
     }
 
     private float unlockTimer = 5.0f;

@@ -154,6 +154,7 @@ public class AIBuildPlan : MonoBehaviour
 
         TalentDataSet talent = UnitData.ud.getTalentData(plan.getTalentPlan(talentIndex));
         talentIndex = (talentIndex + 1) % plan.talentPlan.Length;
+        if (talent.type != 2) return;            //not an air support: nothing to call
         int num = shortCastAI.getAirSupportButtonNum(talent.airSupportType);
         if (num < 0) return;
 
