@@ -49,7 +49,10 @@ public static class Host
 					if (b < 0)
 						throw new FormatException();
 					if (a.Length > 3)
+					{
 						Input.SetMousePosition(new Vector3(F(a[2]), F(a[3]), 0));
+						Step();   // the pointer comes over the spot before the button goes down
+					}
 					Tap(v => Input.SetMouseButton(b, v));
 					break;
 				case "drag":
@@ -173,7 +176,7 @@ public static class Host
 	}
 
 	// The screen: scene name, the UI texts shown (not those of panels put off the screen), and the units,
-	// buildings and fire bases with where they are.
+	// buildings, fire bases and the building preview (red: "alert") with where they are.
 	public static void Show(TextWriter output)
 	{
 		output.WriteLine("scene " + SceneManager.GetActiveScene().name);
@@ -187,12 +190,15 @@ public static class Host
 		foreach (AudioSource a in EngineLoop.SceneObjects.Where(g => g && g.activeInHierarchy).SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.enabled && a.isPlaying))
 			output.WriteLine(string.Format(CultureInfo.InvariantCulture, "sound {0}: {1} ({2:0.##})", a.name, a.clip.name, a.volume * AudioListener.volume));
 		Camera cam = Camera.main;
-		foreach (string tag in new[] { "NFUnit", "NFBuilding", "NFFirebase" })
+		foreach (string tag in new[] { "NFUnit", "NFBuilding", "NFFirebase", "Preview1" })
 			foreach (GameObject go in GameObject.FindGameObjectsWithTag(tag))
 			{
+				Preview preview = go.GetComponent<Preview>();   // a building's preview: only the current player's is drawn
+				if (preview && !go.GetComponentsInChildren<MeshRenderer>().Any(r => r.enabled))
+					continue;
 				Vector3 p = go.transform.position;
 				UnitStatusControl unit = go.GetComponent<UnitStatusControl>();
-				string line = tag + " " + go.name + (unit ? " player " + unit.playerId : "") + " at " + V(p);
+				string line = tag + " " + go.name + (unit ? " player " + unit.playerId : "") + (preview && preview.isAlert ? " alert" : "") + " at " + V(p);
 				if (cam)
 				{
 					Vector3 s = cam.WorldToScreenPoint(p);

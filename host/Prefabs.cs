@@ -180,9 +180,14 @@ public static class Prefabs
 			j.glow = Go<ParticleSystem>("Glow", t);
 			j.tail = Go<ParticleSystem>("Tail", t);
 			j.forwardForce = new Vector3(0, 0, 60);
+			j.isSkijump = true;   // an airfield's jet: it rolls down its runway to take off and lands back on it
+			j.isCarrierBased = false;
+			body.mass = 1;   // light in the air as a helicopter: its thrust carries it at about 60 m/s
+			body.drag = 1;
+			body.angularDrag = 3;
 			j.fighterCollider = Go<BoxCollider>("FighterCollider", t).gameObject;
 			JetMissileLauncher launcher = Add<JetMissileLauncher>(go);
-			Set(launcher, "launcher", weapon, "bullet", Rocket(d.name + " Missile").gameObject);
+			Set(launcher, "launcher", weapon, "bullet", Rocket(d.name + " Missile").gameObject, "missilePoints", new[] { weapon });
 			Add<JetCommander>(go);
 		}
 		else
@@ -310,19 +315,20 @@ public static class Prefabs
 	// The weapons of each kind as UnitData describes it: a cannon turret for most; a rocket launcher for the artillery
 	// and the rocket pickup (17 MLRS and 28 Scud fire ballistic rockets, 21 homing ones), a howitzer firing shells from
 	// its gun tubes (16 Gustaf); the gunships' rocket pods (homing for AH-64 and MBB, unguided for Mi-24) or gun tubes
-	// (65 Peace Fortress); besides, Thor's laser that stalls vehicles (13), Raider's Aegis (14) and the Guardian's laser
-	// Aegis (81) that shoot rockets down.
+	// (65 Peace Fortress); the missile launcher towers' homing missiles against ground and air (218, 228); besides, Thor's
+	// laser that stalls vehicles (13), and what shoots rockets down: Raider's Aegis (14), the towers' laser Aegis.
 	static void Weapons(Transform at, UnitDataSet d)
 	{
 		int type = d.unitType;
 		bool heli = GameTool.isGunshipUnit(type) && type != 62, guns = type == 16 || type == 65;
-		if (type == 16 || type == 17 || type == 21 || type == 28 || heli)
+		bool tower = type == 218 || type == 228;
+		if (type == 16 || type == 17 || type == 21 || type == 28 || heli || tower)
 		{
 			Component c = heli ? Add<RocketTurretHeli>(at.gameObject) : (Component)Add<RocketTurret>(at.gameObject);
 			Transform tubes = Go("TubeSet", at, new Vector3(0, 0.5f, 1)).transform;
-			Set(c, "name", d.name + (guns ? " Howitzer" : " Rockets"), "attackTargetType", type == 61 || type == 64 ? 3 : 1, "range", d.guardRange > 0 ? d.guardRange : 80f,
+			Set(c, "name", d.name + (guns ? " Howitzer" : " Rockets"), "attackTargetType", type == 61 || type == 64 || tower ? 3 : 1, "range", d.guardRange > 0 ? d.guardRange : 80f,
 				"mainWeapon", true, "isGunTube", guns, "BalisticVolleySpread", 3f, "prepareFireTime", 1f, "reloadTime", 1f,
-				"GuidanceType", type == 21 || type == 61 || type == 64 ? RocketGuidanceTypes.Homing : heli ? RocketGuidanceTypes.None : RocketGuidanceTypes.Ballistic,
+				"GuidanceType", type == 21 || type == 61 || type == 64 || tower ? RocketGuidanceTypes.Homing : heli ? RocketGuidanceTypes.None : RocketGuidanceTypes.Ballistic,
 				"RocketTypesPrefab", guns ? Bullet(d.price / 20 + 40, 3) : Rocket(d.name + " Rocket", d.price / 20 + 60, 3).gameObject,
 				"cannons", Enumerable.Range(0, guns ? 2 : 0).Select(i =>
 				{
@@ -346,9 +352,9 @@ public static class Prefabs
 			l.laserBeam = Beam(laser);
 			l.canInterupt = true;
 		}
-		if (type == 14 || type == 81)
+		if (type == 14 || tower)
 		{
-			GameObject aegis = Go("Aegis", at.parent, new Vector3(0, 3, -1));
+			GameObject aegis = Go("Aegis", tower ? at : at.parent, new Vector3(0, 3, -1));   // on a tower, under its weapon
 			Component a = type == 14 ? Add<AegisLauncher>(aegis) : (Component)Add<LaserAegisLauncher>(aegis);
 			Transform turret = Go("AegisTurret", aegis.transform).transform, cannon = Go<AudioSource>("AegisCannon", turret).transform;
 			Set(a, "turret", turret, "cannon", cannon, "firePoint", Go("FirePoint", cannon, new Vector3(0, 0, 1)).transform, "direction", Go("Direction", aegis.transform).transform,
@@ -356,7 +362,7 @@ public static class Prefabs
 			if (a is AegisLauncher al)
 				al.bullet = Get("AegisShell", () => { GameObject shell = Prefab("AegisShell"); Add<AegisShell>(shell); return shell; });
 			else
-				((LaserAegisLauncher)a).laserBeam = Beam(aegis);
+				Set(a, "laserBeam", Beam(aegis), "fireTime", 0.5f);   // burns a rocket down before it lands
 		}
 	}
 
@@ -481,6 +487,13 @@ public static class Prefabs
 			line.line = Add<LineRenderer>(line.gameObject);
 			Arrow("RelayArrow", line.transform);
 			b.isFactory = true;
+			if (type == 213)   // the mercenary camp: three mercenaries at once, each place cooling down
+			{
+				train.isCamp = true;
+				train.campCreatePoints = Enumerable.Range(0, 3).Select(i => Go("CampCreatePoint" + i, t, new Vector3(10 * i - 10, 0, 5)).transform).ToArray();
+				train.campSummonPoints = Enumerable.Range(0, 3).Select(i => Go("CampSummonPoint" + i, t, new Vector3(10 * i - 10, 0, 14)).transform).ToArray();
+				train.campCoolDownTimer = new float[3];
+			}
 		}
 		if (b.isRefinery)
 			Add<Refinery>(go).targetPoint = Go("TargetPoint", t, new Vector3(0, 0, -10)).transform;
@@ -496,7 +509,10 @@ public static class Prefabs
 			f.carrier = new[] { Get(data.getUnitData(62).prefabId, () => Unit(62, data.getUnitData(62))).transform };
 			f.weaponPos = new[] { new Vector3(0, 8, 0), new Vector3(-3, 8, 0), new Vector3(3, 8, 0) };
 			Add<FireBaseCommander>(go).isCompleted = true;   // ticked on the prefab: nothing in the code sets it
-			Turret(Go("Turret", t, new Vector3(0, 6, 0)).transform, d);
+			Transform weapon = Go("Turret", t, new Vector3(0, 6, 0)).transform;
+			Weapons(weapon, d);
+			if (GameTool.isDefenceBuilding(type) && type != 207)
+				f.currentWeapon = weapon;   // a tower's own weapon: installed once it is built
 		}
 		if (type == 209)
 		{
@@ -522,7 +538,11 @@ public static class Prefabs
 		if (type == 204 || type == 217 || type == 224)
 			Fill(Add<Factory>(go));
 		if (GameTool.isHarborResourceBuilding(type))
-			Fill(Add<Shipyard>(go));
+		{
+			Shipyard s = Add<Shipyard>(go);
+			s.defaultRelayPoint = go.GetComponent<TrainUnit>().relayPoint;   // where it sets its rally point at the start
+			Fill(s);
+		}
 		if (type == 214)
 		{
 			Helipad h = Add<Helipad>(go);
@@ -541,6 +561,9 @@ public static class Prefabs
 			a.transporter.isFactoryTranspoter = true;
 			a.transporter.forwardForce = new Vector3(0, 0, 40);
 			a.transporter.targetUnit = u;
+			// the transporter comes in from far behind, lands on the runway with its cargo, and flies on
+			a.startPoint = Go("StartPoint", t, new Vector3(0, 0, -300)).transform;
+			a.landPoint = a.transporter.targetLandingPoint = Go("LandPoint", t).transform;
 			Fill(a.transporter);
 			Fill(a);
 		}
@@ -567,6 +590,14 @@ public static class Prefabs
 		deck.isAirField = airField;
 		deck.targetOffests = Enumerable.Range(0, deck.maxJetNum).Select(i => 10f * i).ToList();
 		Fill(deck, deck.maxJetNum);
+		for (int i = 0; i < deck.maxJetNum; i++)   // side by side before the building; the runway from Land to Land2, Air beyond it
+		{
+			float x = -25 + 10 * i;
+			deck.parkingPoints[i].localPosition = new Vector3(x, 0, -14);
+			deck.skijumpPointsLand[i].localPosition = new Vector3(x, 0, -30);
+			deck.skijumpPointsLand2[i].localPosition = new Vector3(x, 0, 30);
+			deck.skijumpPointsAir[i].localPosition = new Vector3(x, Config.PLANE_HEIGHT, 90);
+		}
 	}
 
 	// The arrows showing where a trained aircraft comes out.
@@ -595,7 +626,7 @@ public static class Prefabs
 		GameObject go = Prefab(d.name + " Preview", "Preview1");
 		Preview p = Add<Preview>(go);
 		p.buildType = type;
-		p.isRefinery = GameTool.isLandResourceBuilding(type);
+		p.isRefinery = GameTool.isResourceBuilding(type);   // placed on a resource point: a land one, or the harbour (isHarbor)
 		p.isHarbor = GameTool.isHarborResourceBuilding(type);
 		p.isFireBase = GameTool.isDefenceBuilding(type) || type > 300;
 		p.isFlagFirebase = type == 303;

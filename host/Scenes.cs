@@ -158,6 +158,9 @@ public static class Scenes
 			players[i].color = i;
 			players[i].expList = new[] { 100, 200, 300, 400, 500 };
 			players[i].legionExpList = new[] { 100, 150, 200, 250, 300, 350 };
+			// its ally and its enemies: players 1 and 3 against 2 and 4, and the neutral hostile 7 against all
+			players[i].alliancePlayers = new List<string> { ((i + 2) % 4 + 1).ToString() };
+			players[i].enemyPlayers = new List<string> { ((i + 1) % 4 + 1).ToString(), ((i + 3) % 4 + 1).ToString(), "7" };
 			players[i].playerBuff = Add<PlayerBuff>(pm);
 			players[i].airSupport = Add<AirSupport>(pm);
 			Add<AIBuildPlan>(pm).enabled = false;

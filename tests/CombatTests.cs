@@ -28,7 +28,7 @@ public class CombatTests
 		// a tank's cannon against a rocket pickup's homing rockets; apart, a howitzer's gun tubes, a gunship's rockets,
 		// an infantry missile against tanks, and a laser against a tank it stalls
 		UnitStatusControl tank = Place(11, "1", 0, -100), pickup = Place(21, "2", 0, -60);
-		int[] attackers = { 16, 61, 94, 13 }, targetTypes = { 12, 12, 12, 11 };
+		int[] attackers = { 16, 61, 94, 13 }, targetTypes = { 11, 12, 12, 11 };
 		Vector2[] at = { new Vector2(-150, -100), new Vector2(150, -100), new Vector2(-150, 100), new Vector2(150, 100) };
 		UnitStatusControl[] targets = at.Select((p, i) => { Place(attackers[i], "1", p.x, p.y); return Place(targetTypes[i], "2", p.x, p.y + (i == 0 ? 90 : 35)); }).ToArray();
 		int pop = enemy.getCurrentPop();
@@ -54,16 +54,16 @@ public class CombatTests
 		Assert.Contains("NFFirebase Firebase(Clone) player 0 at (60, 0, -150)", Game.Do("show"));
 		Assert.Contains("NFFirebase Firebase(Clone) player 1 at (60, 0, -150)", Game.Do("wait 3", "show"));
 
-		UnitStatusControl enemy = Place(93, "2", 60, -100);
-		Game.Do("wait 5");
-		Assert.True(enemy.currentHealth < enemy.initialHealth);
-
-		// the right-click with the fire base selected (mainCamera): the garrison moves to that side
+		// the right-click with the fire base selected (mainCamera): the garrison mans that side
 		Vector3 relay = new Vector3(30, 0, -180);
 		float before = Vector3.Distance(marksman.transform.position, relay);
 		firebase.GetComponent<FireBaseCommander>().setRelayPoint(relay);
 		Game.Do("wait 1");
 		Assert.True(Vector3.Distance(marksman.transform.position, relay) < before - 3);
+
+		UnitStatusControl enemy = Place(93, "2", 60, -100);
+		Game.Do("wait 5");
+		Assert.True(enemy.currentHealth < enemy.initialHealth);
 
 		firebase.createFirebaseWeapon(0, 300);   // the fire base's weapon button (UnitDetail)
 		string bought = Game.Do("wait 1", "show");

@@ -518,7 +518,7 @@ public class UnitData : MonoBehaviour
                     uds.typeName = "装甲运兵车";
                     uds.description = "可运载4名步兵。";
                 }
-                uds.unitType = 22;
+                uds.unitType = 31;
                 uds.prefabId = "ac3sav02";
                 uds.price = 800;
                 uds.life = 850;

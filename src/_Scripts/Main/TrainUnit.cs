@@ -344,6 +344,7 @@ public class TrainUnit : MonoBehaviour
 		{
 			if (currentCampUnit > 0 && playerManager.canAddPop(temp.pop) && playerManager.spendResource(price))
 			{
+				playerManager.addPop(temp.pop);
 				makeCampUnit(unitType, playerId);
 				return true;
 			}

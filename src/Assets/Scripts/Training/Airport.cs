@@ -115,7 +115,7 @@ public class Airport : MonoBehaviour
             unitPrefabManager = GameTool.getManagerTransform().GetComponent<UnitPrefabManager>();
         }
         UnitDataSet uds = UnitData.ud.getUnitData(unitType);
-        unitPath = prefabPathStr + uds.path;
+        unitPath = uds.prefabId;
         
         Transform newUnit;
         Quaternion initQua = transform.rotation;

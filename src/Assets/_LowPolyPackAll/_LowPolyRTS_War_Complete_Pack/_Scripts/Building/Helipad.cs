@@ -52,7 +52,7 @@ public class Helipad : MonoBehaviour {
             unitPrefabManager = GameTool.getManagerTransform().GetComponent<UnitPrefabManager>();
         }
         UnitDataSet ud = UnitData.ud.getUnitData(unitType);
-        unitPath =prefabPathStr+ ud.path;
+        unitPath = ud.prefabId;
         Transform unitPrefab;
         Quaternion rotation = transform.rotation;
         Vector3 euler = (rotation.eulerAngles) + new Vector3(0, 90, 0);
