@@ -44,12 +44,8 @@ public class MonoBehaviour : Behaviour {
 		EngineLoop.Step(c);
 		return c;
 	}
-	public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-	public void StopAllCoroutines() => EngineLoop.StopRoutines(this);
 
 	public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
 	public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.invokes.Add(new EngineLoop.Invocation { owner = this, method = methodName, at = Time.t + time, every = repeatRate });
-	public void CancelInvoke() => EngineLoop.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
-	public void CancelInvoke(string methodName) => EngineLoop.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName);
 }
 }

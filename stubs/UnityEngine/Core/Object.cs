@@ -11,7 +11,6 @@ public class Object {
 	[NonSerialized] internal bool destroyed;
 	[NonSerialized] string objectName = "";
 	public virtual string name { get => objectName; set => objectName = value; }
-	public int GetInstanceID() => id;
 	public override string ToString() => name + " (" + GetType().FullName + ")";
 
 	// a destroyed object equals null, as in Unity

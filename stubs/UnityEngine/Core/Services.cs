@@ -16,7 +16,6 @@ public static class Application {
 
 public static class Debug {
 	public static void Log(object message) => Console.Error.WriteLine(message);
-	public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
 	public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
 	public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
 }
@@ -40,8 +39,6 @@ public static class PlayerPrefs {
 	public static void SetInt(string key, int value) => Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture));
 	public static void SetFloat(string key, float value) => Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture));
 	public static void SetString(string key, string value) => Set(key, "s:" + value);
-	public static bool HasKey(string key) => Values.ContainsKey(key);
-	public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 	public static void DeleteAll() { Values.Clear(); Save(); }
 	public static void Save() {
 		var dir = Path.GetDirectoryName(Path.GetFullPath(FilePath));

@@ -46,7 +46,6 @@ public class Transform : Component, IEnumerable {
 	public Vector3 localPosition { get => lp; set => lp = value; }
 	public Quaternion localRotation { get => lr; set => lr = value; }
 	public Vector3 localScale { get => ls; set => ls = value; }
-	public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 	public Vector3 position { get => parentT is null ? lp : parentT.TransformPoint(lp); set => lp = parentT is null ? value : parentT.InverseTransformPoint(value); }
 	public Quaternion rotation { get => parentT is null ? lr : parentT.rotation * lr; set => lr = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 	public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }

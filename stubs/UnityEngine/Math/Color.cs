@@ -11,10 +11,7 @@ public struct Color {
 	public static Color green => new Color(0, 1, 0);
 	public static Color blue => new Color(0, 0, 1);
 	public static Color white => new Color(1, 1, 1);
-	public static Color black => new Color(0, 0, 0);
 	public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f);
-	public static Color cyan => new Color(0, 1, 1);
-	public static Color magenta => new Color(1, 0, 1);
 	public static Color gray => new Color(0.5f, 0.5f, 0.5f);
 	public static Color grey => gray;
 	public static Color clear => new Color(0, 0, 0, 0);

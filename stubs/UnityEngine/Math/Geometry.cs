@@ -19,7 +19,6 @@ public struct Rect {
 	public Vector2 max => new Vector2(xMax, yMax);
 	public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
 	public bool Contains(Vector3 p) => Contains((Vector2)p);
-	public bool Overlaps(Rect o) => o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax;
 	public static bool operator ==(Rect a, Rect b) => a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
 	public static bool operator !=(Rect a, Rect b) => !(a == b);
 	public override bool Equals(object o) => o is Rect r && this == r;
@@ -45,9 +44,7 @@ public struct Bounds {
 	public void SetMinMax(Vector3 min, Vector3 max) { extents = (max - min) * 0.5f; center = min + extents; }
 	public void Encapsulate(Vector3 p) => SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p));
 	public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
-	public void Expand(float amount) => extents += Vector3.one * (amount * 0.5f);
 	public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
-	public bool Intersects(Bounds o) { Vector3 a = min, b = max, c = o.min, d = o.max; return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z; }
 	public Vector3 ClosestPoint(Vector3 p) => Vector3.Max(min, Vector3.Min(max, p));
 	public override string ToString() => string.Format("Center: {0}, Extents: {1}", center, extents);
 }
@@ -60,7 +57,5 @@ public struct LayerMask {
 	public static implicit operator int(LayerMask m) => m.mask;
 	public static implicit operator LayerMask(int i) => new LayerMask { mask = i };
 	public static int NameToLayer(string name) => string.IsNullOrEmpty(name) ? -1 : Array.IndexOf(names, name);
-	public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
-	public static int GetMask(params string[] layerNames) { int m = 0; foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
 }
 }

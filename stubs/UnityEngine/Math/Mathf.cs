@@ -9,16 +9,11 @@ public static class Mathf {
 	public static float Sin(float f) => (float)Math.Sin(f);
 	public static float Cos(float f) => (float)Math.Cos(f);
 	public static float Tan(float f) => (float)Math.Tan(f);
-	public static float Asin(float f) => (float)Math.Asin(f);
 	public static float Acos(float f) => (float)Math.Acos(f);
-	public static float Atan(float f) => (float)Math.Atan(f);
 	public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 	public static float Sqrt(float f) => (float)Math.Sqrt(f);
-	public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-	public static float Exp(float p) => (float)Math.Exp(p);
 	public static float Log(float f) => (float)Math.Log(f);
 	public static float Log(float f, float p) => (float)Math.Log(f, p);
-	public static float Log10(float f) => (float)Math.Log10(f);
 	public static float Abs(float f) => Math.Abs(f);
 	public static int Abs(int v) => Math.Abs(v);
 	public static float Min(float a, float b) => a < b ? a : b;
@@ -31,7 +26,6 @@ public static class Mathf {
 	public static int Max(params int[] v) { if (v.Length == 0) return 0; int m = v[0]; foreach (int f in v) if (f > m) m = f; return m; }
 	public static float Sign(float f) => f >= 0f ? 1f : -1f;
 	public static float Floor(float f) => (float)Math.Floor(f);
-	public static float Ceil(float f) => (float)Math.Ceiling(f);
 	public static float Round(float f) => (float)Math.Round(f);
 	public static int FloorToInt(float f) => (int)Math.Floor(f);
 	public static int CeilToInt(float f) => (int)Math.Ceiling(f);
@@ -41,18 +35,13 @@ public static class Mathf {
 	public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
 	public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 	public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-	public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0f;
-	public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
 	public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
-	public static float PingPong(float t, float length) => length - Abs(Repeat(t, length * 2f) - length);
 	public static float DeltaAngle(float current, float target) { float d = Repeat(target - current, 360f); return d > 180f ? d - 360f : d; }
 	public static float MoveTowards(float current, float target, float maxDelta) => Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
 	public static float MoveTowardsAngle(float current, float target, float maxDelta) {
 		float d = DeltaAngle(current, target);
 		return -maxDelta < d && d < maxDelta ? target : MoveTowards(current, current + d, maxDelta);
 	}
-	public static float SmoothStep(float from, float to, float t) { t = Clamp01(t); t = -2f * t * t * t + 3f * t * t; return to * t + from * (1f - t); }
-	public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
 	public static float SmoothDamp(float current, float target, ref float velocity, float smoothTime, float maxSpeed, float deltaTime) {
 		smoothTime = Max(0.0001f, smoothTime);
 		float omega = 2f / smoothTime, x = omega * deltaTime, exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
@@ -68,15 +57,12 @@ public static class Mathf {
 
 public static class Random {
 	static System.Random rng = new System.Random();
-	public static void InitState(int seed) { rng = new System.Random(seed); }
 	/// <summary>Random float in [0, 1].</summary>
 	public static float value => (float)rng.NextDouble();
 	/// <summary>Random int in [min, max) (min when max == min).</summary>
 	public static int Range(int min, int max) => max > min ? min + rng.Next(max - min) : max < min ? min - rng.Next(min - max) : min;
 	/// <summary>Random float in [min, max].</summary>
 	public static float Range(float min, float max) => min + (max - min) * value;
-	public static Vector2 insideUnitCircle { get { float a = value * 2f * Mathf.PI, r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); } }
 	public static Vector3 onUnitSphere { get { float z = Range(-1f, 1f), a = value * 2f * Mathf.PI, r = Mathf.Sqrt(1f - z * z); return new Vector3(Mathf.Cos(a) * r, Mathf.Sin(a) * r, z); } }
-	public static Vector3 insideUnitSphere => onUnitSphere * (float)Math.Cbrt(value);
 }
 }

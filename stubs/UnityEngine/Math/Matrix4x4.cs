@@ -19,7 +19,6 @@ public struct Matrix4x4 {
 	public Vector4 GetColumn(int c) => new Vector4(this[0, c], this[1, c], this[2, c], this[3, c]);
 	public Vector4 GetRow(int r) => new Vector4(this[r, 0], this[r, 1], this[r, 2], this[r, 3]);
 	public void SetColumn(int c, Vector4 v) { this[0, c] = v.x; this[1, c] = v.y; this[2, c] = v.z; this[3, c] = v.w; }
-	public Matrix4x4 transpose { get { var t = new Matrix4x4(); for (int r = 0; r < 4; r++) for (int c = 0; c < 4; c++) t[r, c] = this[c, r]; return t; } }
 
 	public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) {
 		var m = identity;
@@ -37,7 +36,6 @@ public struct Matrix4x4 {
 		float cot = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad / 2f), d = zNear - zFar;
 		return new Matrix4x4 { m00 = cot / aspect, m11 = cot, m22 = (zFar + zNear) / d, m23 = 2f * zFar * zNear / d, m32 = -1f };
 	}
-	public Matrix4x4 inverse => Inverse(this);
 	public static Matrix4x4 Inverse(Matrix4x4 m) {
 		// Gauss-Jordan elimination with partial pivoting; a singular matrix gives zero, as in Unity
 		var a = new float[4, 8];

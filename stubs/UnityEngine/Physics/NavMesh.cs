@@ -15,7 +15,6 @@ public class NavMeshAgent : Behaviour {
 	public bool isOnNavMesh => isActiveAndEnabled;
 	public Vector3 destination { get => hasPath ? target : transform.position; set => SetDestination(value); }
 	public bool SetDestination(Vector3 p) { target = p; hasPath = true; return true; }
-	public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
 	public float remainingDistance => hasPath ? Flat(target - transform.position).magnitude : 0;
 	public NavMeshPath path { get { var p = new NavMeshPath(); NavMesh.CalculatePath(transform.position, destination, -1, p); return p; } }
 	public void Stop() { isStopped = true; }
