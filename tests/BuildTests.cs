@@ -47,6 +47,8 @@ public class BuildTests
 		string done = Game.Do("wait 18", "show");
 		Assert.Contains("WarningText: Construction complete.", done);
 		Assert.Contains("BarText: 1500/1500", done);
+		// the warning handed its place to the camera: Space jumps there
+		Assert.Contains("Barracks(Clone) player 1 at (25, 0, -250) screen (960, 540)", Game.Do("key Space", "wait 0.5", "show"));
 	}
 
 	[Fact]
