@@ -13,30 +13,12 @@ public struct Vector2 {
 	}
 	public static Vector2 zero => new Vector2(0, 0);
 	public static Vector2 one => new Vector2(1, 1);
-	public static Vector2 up => new Vector2(0, 1);
-	public static Vector2 down => new Vector2(0, -1);
-	public static Vector2 left => new Vector2(-1, 0);
-	public static Vector2 right => new Vector2(1, 0);
 	public float sqrMagnitude => x * x + y * y;
 	public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 	public Vector2 normalized { get { float m = magnitude; return m > kEpsilon ? this / m : zero; } }
 	public void Normalize() { this = normalized; }
 	public void Set(float x, float y) { this.x = x; this.y = y; }
-	public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 	public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-	public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
-	public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-	public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) => new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-	public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDelta) {
-		Vector2 d = target - current; float m = d.magnitude;
-		return (m <= maxDelta || m == 0f) ? target : current + d / m * maxDelta;
-	}
-	public static Vector2 ClampMagnitude(Vector2 v, float max) => v.sqrMagnitude > max * max ? v.normalized * max : v;
-	public static float Angle(Vector2 from, Vector2 to) {
-		float den = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-		return den < 1e-15f ? 0f : (float)Math.Acos(Mathf.Clamp(Dot(from, to) / den, -1f, 1f)) * Mathf.Rad2Deg;
-	}
-	public static float SignedAngle(Vector2 from, Vector2 to) => Angle(from, to) * (from.x * to.y - from.y * to.x < 0f ? -1f : 1f);
 	public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 	public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 	public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
@@ -66,7 +48,6 @@ public struct Vector4 {
 	public float sqrMagnitude => x * x + y * y + z * z + w * w;
 	public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 	public static float Dot(Vector4 a, Vector4 b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-	public static Vector4 Lerp(Vector4 a, Vector4 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 	public static Vector4 operator +(Vector4 a, Vector4 b) => new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w);
 	public static Vector4 operator -(Vector4 a, Vector4 b) => new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
 	public static Vector4 operator *(Vector4 a, float d) => new Vector4(a.x * d, a.y * d, a.z * d, a.w * d);
