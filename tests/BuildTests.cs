@@ -49,6 +49,9 @@ public class BuildTests
 		Assert.Contains("BarText: 1500/1500", done);
 		// the warning handed its place to the camera: Space jumps there
 		Assert.Contains("Barracks(Clone) player 1 at (25, 0, -250) screen (960, 540)", Game.Do("key Space", "wait 0.5", "show"));
+		// the worker's death pays nothing back for what it has put up
+		Object.FindObjectsOfType<Build>().First(b => b.playerId == "1").GetComponent<UnitStatusControl>().takeDamage(1, 1000000, null);
+		Assert.Contains("ResourceText: 5200", Game.Do("wait 1", "show"));
 	}
 
 	[Fact]

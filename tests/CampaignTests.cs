@@ -25,6 +25,29 @@ public class CampaignTests
 		Assert.Matches("text BestRecordTimer: 03:[0-5]", page);
 	}
 
+	// the point is not taken with nobody on it: the armour sent away from it leaves it open
+	[Fact]
+	public void PointStaysOpenWithNobodyOnIt()
+	{
+		Game.Start();
+		string away = Game.Do("wait 7", "button Map301", "button StartChallenge", "wait 6", "drag 800 650 1000 800", "click right 200 300", "wait 30", "show");
+		Assert.Contains("MissionDescription1: Enemies left: 0", away);
+		MissionTower point = GameObject.Find("MissionTower1").GetComponent<MissionTower>();
+		int score = point.score;
+		Game.Do("wait 10");
+		Assert.Equal(score, point.score);   // what they scored going by stays, and grows no more
+	}
+
+	// in the VR build the grip brings the view over the mission's point, wherever the touchpad has carried it
+	[Fact]
+	public void VrGripGoesToTheMissionPoint()
+	{
+		Game.Start("runVR");
+		string moved = Game.Do("wait 7", "button Map301", "button StartChallenge", "wait 6", "mouse 1500 900", "vr touchpad", "wait 1", "show");
+		Assert.DoesNotContain("Firebase(Clone) player 0 at (60, 0, 150) screen (1803, 921)", moved);
+		Assert.Contains("Firebase(Clone) player 0 at (60, 0, 150) screen (1803, 921)", Game.Do("vr grip", "wait 1", "show"));   // seen from 18.5 short of (0, 0, 100)
+	}
+
 	// the point is not taken while an enemy stands there, then it is; the next task follows with its own tip and
 	// time; when that runs out the mission fails
 	[Fact]

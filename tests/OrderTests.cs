@@ -33,9 +33,9 @@ public class OrderTests
 		float[] home = At(Start(), "Command Center");
 		float[] scrolled = At(Game.Do("mouse 1919 540", "wait 1", "mouse 960 540", "show"), "Command Center");
 		Assert.True(scrolled[3] < home[3] - 500);   // the screen's edge pushes the view that way
-		float[] zoomed = At(Game.Do("scroll 1", "show"), "Command Center");
+		float[] zoomed = At(Game.Do("scroll 1", "scroll 1", "show"), "Command Center");
 		Assert.True(Vector2.Distance(new Vector2(zoomed[3], zoomed[4]), new Vector2(960, 540)) > Vector2.Distance(new Vector2(scrolled[3], scrolled[4]), new Vector2(960, 540)) + 50);
-		Assert.Equal(960, At(Game.Do("key H", "show"), "Command Center")[3], 0);   // back over the base
+		Assert.Equal(home.Skip(3), At(Game.Do("key H", "show"), "Command Center").Skip(3));   // back over the base, as seen at the start
 		// the minimap (200 pixels for the 800 m map, bottom left): the view centres on the camp's rifleman at (-310, 10)
 		Assert.Equal(960, At(Game.Do("click left 22.5 102.5", "show"), "Rifleman", 7)[3], 0);
 	}

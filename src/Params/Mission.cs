@@ -168,6 +168,9 @@ public class MissionTower : MonoBehaviour {
 				else if(team1Score>0){
 					addScore = maxScorePerTurn;
 				}
+				else{
+					addScore = 0;
+				}
 				score += addScore;
 				if(score<0){
 					score = 0;

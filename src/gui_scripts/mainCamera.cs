@@ -3059,6 +3059,7 @@ public class mainCamera : MonoBehaviour
                 }
 
                 transform.position = getFixedViewPosition(tempPosition);
+                setFieldOfViewFixed();
                 rotation = transform.rotation;
                 rotation.eulerAngles = new Vector3(tempFixedCameraAngle, 0, 0);
                 transform.rotation = rotation;

@@ -131,7 +131,7 @@ public class Build : MonoBehaviour {
 	public void RemoveBuild () {
 
 		UnitDataSet data = UnitData.ud.getUnitData (previewType);
-		if (data != null) {
+		if (data != null && preview != null) {
 			int price = data.price;
 			unit.getPlayerManagerOfUnit ().refund (price);
 			CancelPreview ();

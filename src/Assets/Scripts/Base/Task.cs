@@ -105,6 +105,7 @@ public class Task : MonoBehaviour
         for (int i = 0; i < missionTowerList.Length; i++)
         {
             missionTowerList[i].activeMissionTower(this);
+            playerSet.setCurrentMissionPosition(missionTowerList[i].transform.position);
         }
 
 
