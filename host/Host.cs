@@ -138,16 +138,16 @@ public static class Host
 
 	static KeyCode Key(string name) => (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
 
-	// A click on the UI button NAME: the pointer comes over it, clicks, and leaves.
+	// A click on the UI button NAME shown on the screen: the pointer comes over it, clicks, and leaves.
 	static void PressButton(string name, TextWriter output)
 	{
-		GameObject go = GameObject.Find(name);
-		Button button = go ? go.GetComponent<Button>() : null;
+		Button button = EngineLoop.SceneObjects.Where(g => g && g.name == name && Drawn(g.transform)).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b && b.isActiveAndEnabled);
 		if (button == null)
 		{
 			output.WriteLine("no button " + name);   // none shown by that name
 			return;
 		}
+		GameObject go = button.gameObject;
 		PointerEventData pointer = new PointerEventData(null);
 		try
 		{

@@ -96,7 +96,7 @@ public static class Prefabs
 	{
 		bool infantry = GameTool.isInfantryUnit(type), ship = GameTool.isShipUnit(type), jet = GameTool.isJetUnit(type), heli = GameTool.isGunshipUnit(type);
 		bool air = jet || heli, worker = GameTool.isConrtuctionUnit(type);
-		GameObject go = Prefab(d.name, "NFUnit", jet ? JetLayer : heli ? HeliLayer : UnitLayer);
+		GameObject go = Prefab(d.name, "NFUnit", heli ? HeliLayer : UnitLayer);   // jets on the units' layer: the right-click sends layers 11-13 to the helicopters' move
 		Transform t = go.transform;
 		UnitStatusControl u = Add<UnitStatusControl>(go);
 		Set(u, "unitType", type, "isInfantry", infantry, "isShip", ship, "isAirUnit", air, "isWorker", worker, "isAPC", GameTool.isAPCUnit(type),

@@ -241,6 +241,7 @@ public static class Scenes
 		// the game UI
 		Transform canvas = Ui("Canvas_Normal", root, 960, 540, 1920, 1080).transform;
 		Add<Canvas>(canvas.gameObject);
+		Transform vr = Option.runVR ? Ui("Canvas_SteamVR", root, 960, 540, 1920, 1080).transform : null;
 		MapSettings mapSettings = Go<MapSettings>("MapSettings", root);   // the map's settings: its manager, canvas and ground
 		mapSettings.manager = manager.transform;
 		mapSettings.canvas = canvas;
@@ -256,9 +257,9 @@ public static class Scenes
 			Ui("CheckPanel" + (i + 1), checkPanels, checks[i, 0], checks[i, 1]);
 
 		InfoPanel("GameInfoPanel_Normal", top, false);
-		playerSet.selectAllCombatUnitsImage = Btn("SelectAllCombatUnits", left, mc.clickSelectAllCombatUnits, "", 250, 100).GetComponent<Image>();
-		playerSet.selectAllConstructorImage = Btn("SelectConstructor", left, mc.clickSelectConstructor, "", 250, 60).GetComponent<Image>();
-		playerSet.selectAllCombatPlanesImage = Btn("SelectAllCombatPlanes", left, mc.clickSelectAllCombatPlanes, "", 250, 20).GetComponent<Image>();
+		playerSet.selectAllCombatUnitsImage = Btn("SelectAllCombatUnits", vr ?? left, mc.clickSelectAllCombatUnits, "", 250, 100).GetComponent<Image>();
+		playerSet.selectAllConstructorImage = Btn("SelectConstructor", vr ?? left, mc.clickSelectConstructor, "", 250, 60).GetComponent<Image>();
+		playerSet.selectAllCombatPlanesImage = Btn("SelectAllCombatPlanes", vr ?? left, mc.clickSelectAllCombatPlanes, "", 250, 20).GetComponent<Image>();
 		towerManager.enabled = false;
 		towerManager.score1 = Txt("Team1Score", top, "", -100, 0);
 		towerManager.score2 = Txt("Team2Score", top, "", 100, 0);
@@ -275,12 +276,11 @@ public static class Scenes
 		Fill(miniMapCamera);
 		Ui("RadarPoint", miniMapPanel.transform);
 
-		UnitDetail detail = Ui<UnitDetail>("UnitDetailPanel", canvas, 0, -440);
+		UnitDetail detail = Ui<UnitDetail>("UnitDetailPanel", vr ?? canvas, 0, -440);   // on the canvas the build shows
 		DetailPanel(detail, mc);
 		// the order buttons: attack-move, reverse, select combat units, get in, get out, stop
-		AbilityUI orders = Ui<AbilityUI>("NormalPanel", canvas, 300, -380);
+		AbilityUI orders = Ui<AbilityUI>("NormalPanel", vr ?? canvas, 300, -380);
 		orders.upperButton = Enumerable.Range(1, 6).Select(i => Btn("OrderButton" + i, orders.transform, () => orders.ClickUpperButton(i), "", -175 + 50 * i, 0)).ToList();
-		Transform vr = Option.runVR ? Ui("Canvas_SteamVR", root, 960, 540, 1920, 1080).transform : null;
 		ShortCast shortCast = Ui<ShortCast>("SupportPanel", vr ?? right, 0, 150);
 		shortCast.buttons = Enumerable.Range(0, 4).Select(i => Btn("SupportButton" + (i + 1), shortCast.transform, () => shortCast.clickButton(i), "", -150 + 100 * i, 0)).ToArray();
 		foreach (Button b in shortCast.buttons)
@@ -377,7 +377,7 @@ public static class Scenes
 			info.cameraStatusButtonText = Label(info.cameraStatusButton);
 			info.missionTargetButtonVR = Btn("MissionTargetButton", info.transform, info.clickMissionTargetButton, "Mission", 0, -140);
 			foreach (string label in new[] { "Trigger: select", "Menu: all combat units", "Grip: home", "Touchpad: move" })
-				Txt(label.Substring(0, label.IndexOf(':')) + "Help", info.handle.transform, label);
+				Txt(label.Substring(0, label.IndexOf(':')) + "Help", info.handle.transform, label).gameObject.SetActive(false);   // until the help button shows them
 			for (int i = 0; i < 3; i++)
 			{
 				info.player1IconList.Add(Ui<Image>("Team1Tower" + (i + 1), info.transform, -100 + 30 * i, 30));
@@ -551,6 +551,7 @@ public static class Scenes
 		d.sliderList = d.upperButton.Select(b => b.transform.Find("Slider").GetComponent<Slider>()).ToList();
 		d.numberTextList = d.upperButton.Select(b => b.transform.Find("Number").GetComponent<Text>()).ToList();
 		d.queuePanel = Ui("QueuePanel", t, 0, 110).transform;
+		d.trainProgressBar = Bar("trainProgressBar", d.queuePanel, 0, 30);
 		d.queueButton = Enumerable.Range(0, 5).Select(i => Btn("QueueButton" + (i + 1), d.queuePanel, () => d.QueueButtonClicked(i + 1), "", -100 + 50 * i, 0)).ToList();
 		d.queueButtonAnimator = d.queueButton.Select(b => b.GetComponent<Animator>()).ToList();
 		d.queueButtonLocked = d.queueButton.Select(b => false).ToList();
@@ -601,13 +602,17 @@ public static class Scenes
 		AdvancedUI ui = Ui<AdvancedUI>("AdvancedUI", canvas);
 		Transform t = ui.transform;
 		Ui("MainMenuPagePanel", t);
+		// the 1v1, 2v2 and challenge set-up pages, off the screen until a map of theirs is picked
+		Transform[] pages = { Ui("Skirmish1V1Page", t).transform, Ui("Skirmish2V2Page", t).transform, Ui("ChallengePage", t).transform };
+		System.Action<int> open = page => { for (int i = 0; i < pages.Length; i++) pages[i].localPosition = i == page ? Vector3.zero : Config.HIDE_POS; };
+		open(-1);
 		string[] factions = { "Random", "Gaia", "Steel Alliance", "Legion" }, factionsCN = { Language.CN_HOST_FACTION0, Language.CN_HOST_FACTION1, Language.CN_HOST_FACTION2, "军团" };
 		string[] difficulty = { Config.CLOSE_SLOT_STRING, Config.DIFFICULTY_0_NAME, Config.DIFFICULTY_1_NAME, Config.DIFFICULTY_2_NAME, Config.DIFFICULTY_3_NAME };
 		string[] difficultyCN = { Language.CN_HOST_DIFFICULTY_OPEN, Language.CN_HOST_DIFFICULTY_EASY, Language.CN_HOST_DIFFICULTY_NORMAL, Language.CN_HOST_DIFFICULTY_HARD, Language.CN_HOST_DIFFICULTY_BRUTAL };
 		string[] colors = { "Blue", "Red", "Green", "Yellow", "Purple", "Orange" };
 		System.Func<string, string[], string[], int, HorizontalSelector> selector = (name, items, itemsCN, index) =>
 		{
-			HorizontalSelector s = Ui<HorizontalSelector>(name, t);
+			HorizontalSelector s = Ui<HorizontalSelector>(name, name.StartsWith("Player") ? pages[name.EndsWith("1V1") ? 0 : 1] : t);
 			s.itemList = items.ToList();
 			s.itemListCN = (itemsCN ?? items).ToList();
 			s.index = index;
@@ -639,6 +644,7 @@ public static class Scenes
 		ui.mapTitleText = ids.Select((id, i) =>
 		{
 			Button b = Btn("Map" + id, t, id < 200 ? () => ui.openSkirmish1V1Page(id) : id < 300 ? () => ui.openSkirmish2V2Page(id) : (UnityEngine.Events.UnityAction)(() => ui.openChallengePage(id)), "", -300 + 150 * (i % 5), 300 - 40 * (i / 5));
+			b.onClick.AddListener(() => open(id / 100 - 1));
 			if (id > 300)
 			{
 				Txt("BestRecordTitle", b.transform);
@@ -650,11 +656,15 @@ public static class Scenes
 		ui.challengeMapPreview1 = Arts<Sprite>(4);
 		ui.challengeMapPreview2 = Arts<Sprite>(4);
 		ui.challengeMapPreview3 = Arts<Sprite>(4);
-		ui.skirmishMapTitle = new[] { Txt("SkirmishMapTitle1V1", t), Txt("SkirmishMapTitle2V2", t) };
-		ui.StartButton1v1 = Label(Btn("Start1V1", t, ui.clickStartGameButton1V1, "Start", 300, -300));
-		ui.StartButton2v2 = Label(Btn("Start2V2", t, ui.clickStartGameButton2V2, "Start", 300, -350));
-		ui.StartButtonChallenge = Label(Btn("StartChallenge", t, ui.clickStartGameButtonChallenge, "Start", 300, -400));
-		ui.bestRecordTimer = Ui<TimeWriter>("BestRecordTimer", t, 0, -200);
+		ui.skirmishMapTitle = new[] { Txt("SkirmishMapTitle1V1", pages[0]), Txt("SkirmishMapTitle2V2", pages[1]) };
+		ui.StartButton1v1 = Label(Btn("Start1V1", pages[0], ui.clickStartGameButton1V1, "Start", 300, -300));
+		ui.StartButton2v2 = Label(Btn("Start2V2", pages[1], ui.clickStartGameButton2V2, "Start", 300, -350));
+		ui.StartButtonChallenge = Label(Btn("StartChallenge", pages[2], ui.clickStartGameButtonChallenge, "Start", 300, -400));
+		string[][] pageTexts = { new[] { "MapTitle1v1", "BackButton1v1" }, new[] { "MapTitle2v2", "BackButton2v2" }, new[] { "MapTitleChallenge", "BackButtonChallenge", "bestRecordTitle" } };
+		for (int p = 0; p < pages.Length; p++)
+			foreach (string n in pageTexts[p])
+				Set(ui, n, Txt(n, pages[p]));
+		ui.bestRecordTimer = Ui<TimeWriter>("BestRecordTimer", pages[2], 0, -200);
 		Add<Text>(ui.bestRecordTimer.gameObject);
 		Fill(ui);
 		UnitShowcase showcase = Go<UnitShowcase>("UnitShowcase", root);

@@ -63,6 +63,7 @@ public class BuildTests
 		Assert.Contains("ResourceText: 5400", training);
 		Assert.Contains("PopulationText: 4 / 200", training);
 		Assert.Matches(@"BarText: [1-9]\d%", training);
+		Assert.DoesNotMatch(@"BarText: \d+%", Game.Do(Worker, "show"));   // the bar goes with the queue
 		// out it comes and drives to the rally point
 		Match m = Regex.Matches(Game.Do("wait 11", "show"), @"Construction Vehicle\(Clone\) player 1 at \((-?[\d.]+), [\d.]+, (-?[\d.]+)\)").Last();
 		Assert.InRange(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), -19f, -11f);

@@ -26,7 +26,7 @@ public class MenuTests
 	public void OptionsChangeVolumesSpeedAndLanguageAndDefaultsComeBack()
 	{
 		Game.Start();
-		string start = Do("wait 7|button OptionsButton|button LanguageSelectorNext|slider SoundVolumeSlider 0.5|slider MusicVolumeSlider 0.2|slider ScrollSpeedSlider 1|button CloseOptionsButton|show");
+		string start = Do("wait 7|button OptionsButton|button LanguageSelectorNext|slider SoundVolumeSlider 0.5|slider MusicVolumeSlider 0.2|slider ScrollSpeedSlider 1|button CloseOptionsButton|button Map105|show");
 		Assert.Contains("text text1v1: 1V1对战", start);
 		Assert.Contains("text Start1V1Label: 开始", start);
 		Assert.Contains("sound manager: Menu (0.1)", start);
@@ -35,7 +35,7 @@ public class MenuTests
 		Assert.Equal(Config.CAMERA_MAX_MOVE_SPEED, PlayerPrefs.GetFloat("CameraMoveSpeed"));
 		Assert.Equal(1, PlayerPrefs.GetInt("GameLanguageType"));
 
-		string game = Do("button Map105|button Start1V1|wait 6|button MenuButton|button OptionButton|button DefaultButton|button SaveButton|show");
+		string game = Do("button Map105|button Start1V1|wait 6|button MenuButton|wait 0.5|button OptionButton|button DefaultButton|button SaveButton|show");
 		Assert.Contains("text MenuButtonLabel: " + Language.CN_GAME_MENU_BUTTON, game);
 		Assert.Matches("sound manager: Game.* \\(0.25\\)", game);
 		Assert.Equal(1f, PlayerPrefs.GetFloat("SoundVolume"));
@@ -65,10 +65,10 @@ public class MenuTests
 		string resumed = Do("button ResumeButton|wait 3|show");
 		Assert.DoesNotContain("ResumeButtonLabel", resumed);
 		Assert.NotEqual(Units(paused), Units(resumed));
-		string restarted = Do("key Escape|button RestartButton|wait 1|show");
+		string restarted = Do("key Escape|wait 0.5|button RestartButton|wait 1|show");
 		Assert.Contains("scene Railway", restarted);
 		Assert.Contains("NFUnit Construction Vehicle(Clone) player 1 at (15, 1.5, -275)", restarted);
-		Do("key Escape");
+		Do("wait 5|key Escape|wait 0.5");
 		Assert.False(Host.Execute("button QuitButton", TextWriter.Null));
 		Assert.Contains("scene StartPage01", Do("button MainMenuButton|wait 1|show"));
 	}
@@ -157,8 +157,8 @@ public class MenuTests
 		Assert.NotEqual(Units(first), Units(later));
 		string showcase = Do("key F2|key Space|wait 6|show");   // the showcase: menus put away, captions typed out
 		Assert.Contains("text ShowcaseLine1: AH-64 Apache", showcase);
-		Assert.DoesNotContain("Start1V1Label", showcase);
-		Assert.Contains("Start1V1Label", Do("key Space|show"));
+		Assert.DoesNotContain("MapTitle105", showcase);
+		Assert.Contains("MapTitle105", Do("key Space|show"));
 		string game = Do("button Map105|button Start1V1|wait 6|show");
 		Assert.DoesNotContain(unit.Groups[1].Value, game);
 		Assert.Contains("text MenuButtonLabel", game);

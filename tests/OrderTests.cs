@@ -97,6 +97,21 @@ public class OrderTests
 		Assert.True(At(Game.Do("wait 3", "show"), "Leopard 3")[0] < At(attack, "Leopard 3")[0] - 5);
 	}
 
+	// a jet trained at the airfield takes off for the ground right-clicked and circles over it
+	[Fact]
+	public void TrainedJetFliesToTheRightClickedGround()
+	{
+		Game.Start();
+		Game.Do("wait 7", "button Map105", "button Start1V1", "wait 6");
+		Transform field = GameTool.createBuildingForPlayer(226, "1", new Vector3(-40, 0, -250), Quaternion.identity, true);
+		Vector3 s = Camera.main.WorldToScreenPoint(field.position);
+		float[] parked = At(Game.Do("wait 1", Click("left", new[] { 0, 0, 0, s.x, s.y }), "button AbilityButton2", "wait 20", "show"), "Tyr");
+		string flown = Game.Do(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2} {3}", parked[3] - 40, parked[4] - 40, parked[3] + 40, parked[4] + 40), "click right 960 800", "wait 10", "show");
+		float[] jet = At(flown, "Tyr");
+		Assert.True(jet[1] > 20);
+		Assert.InRange(Vector2.Distance(new Vector2(jet[0], jet[2]), new Vector2(0, -251.4f)), 0, 20);   // the ground under the click
+	}
+
 	// rows of six across the way to the point, FORMATION distances squared apart (vehicles and helicopters 3.2² m,
 	// infantry 1 m), the first row on the point and the next behind it
 	[Fact]

@@ -19,6 +19,7 @@ public class VariantTests
 		string home = Regex.Match(start, "Command Center\\(Clone\\) player 1 at .*").Value;
 		Assert.DoesNotContain(home, Game.Do("mouse 960 900", "vr touchpad", "wait 1", "show"));
 		Assert.Contains(home, Game.Do("vr grip", "wait 1", "show"));
+		Assert.Contains("ResourceText: 4500", Game.Do("button AbilityButton1", "show"));   // the worker's panel: its first building paid for
 	}
 
 	// the testing build starts a game at once with its start units; the movie build plays its test movies on keys
@@ -32,9 +33,9 @@ public class VariantTests
 			Assert.Matches(unit + "\\(Clone\\) player 1 ", test);
 		Assert.Matches("Thor\\(Clone\\) player 2 ", test);
 		Game.Start("isMakingMovie");
-		Assert.Contains("Player1Faction1V1Value", Game.Do("wait 7", "show"));
-		Assert.DoesNotContain("Player1Faction1V1Value", Game.Do("key Alpha2", "wait 1", "show"));   // the movie plays, the menus hide
-		Assert.Contains("Player1Faction1V1Value", Game.Do("key F", "wait 1", "show"));   // back to a fresh start page
+		Assert.Contains("MapTitle105", Game.Do("wait 7", "show"));
+		Assert.DoesNotContain("MapTitle105", Game.Do("key Alpha2", "wait 1", "show"));   // the movie plays, the menus hide
+		Assert.Contains("MapTitle105", Game.Do("key F", "wait 1", "show"));   // back to a fresh start page
 	}
 
 	// the choices stepped on the 1v1 page are the game's: factions (their workers), difficulty, colour
