@@ -26,6 +26,7 @@ public static class Prefabs
 		{ 203, new[] { 13, 14 } }, { 223, new[] { 11, 12 } }, { 213, new[] { 113, 124, 136 } },
 		{ 204, new[] { 111, 117, 130, 131, 136 } }, { 224, new[] { 113, 122, 123, 124, 125, 127, 135 } }, { 217, new[] { 114, 115, 116, 128, 132, 133 } },
 		{ 208, new[] { 161, 162, 171 } }, { 226, new[] { 165, 172, 173 } }, { 216, new[] { 174, 170 } }, { 214, new[] { 163, 164 } },
+		{ 207, new[] { 31, 32, 33 } }, { 301, new[] { 31, 32, 33 } }, { 303, new[] { 31, 32, 33 } },   // the fire bases: a weapon flown in
 	};
 
 	// Resources paths the game loads prefabs from, and what each is
@@ -477,7 +478,7 @@ public static class Prefabs
 		Add<AudioSource>(go);
 		foreach (string n in new[] { "What", "WhatInConstruction", "Yes", "Attack", "Ready" })
 			Set(Add<BuildingVoice>(go), n, Clip("Building" + n, 1.5f));
-		if (abilities.ContainsKey(type) && type > 200)
+		if (abilities.ContainsKey(type) && type > 200 && !firebase)
 		{
 			TrainUnit train = Add<TrainUnit>(go);
 			train.createPoint = Go("CreatePoint", t, new Vector3(0, 0, 5)).transform;
@@ -508,11 +509,21 @@ public static class Prefabs
 			// the carrier helicopter that flies a weapon bought for it in, and where each of the three weapons sits
 			f.carrier = new[] { Get(data.getUnitData(62).prefabId, () => Unit(62, data.getUnitData(62))).transform };
 			f.weaponPos = new[] { new Vector3(0, 8, 0), new Vector3(-3, 8, 0), new Vector3(3, 8, 0) };
+			// and the weapons themselves, there and off until flown in: missiles (for air too), rocket artillery, a howitzer
+			int[] addons = { 21, 17, 16 };
+			f.addonWeapon = addons.Select((w, i) => Go("AddonWeapon" + (i + 1), t, f.weaponPos[i])).ToArray();
+			for (int i = 0; i < addons.Length; i++)
+			{
+				Weapons(f.addonWeapon[i].transform, data.getUnitData(addons[i]));
+				f.addonWeapon[i].SetActive(false);
+			}
+			Set(f.addonWeapon[0].GetComponent<RocketTurret>(), "attackTargetType", 3);
 			Add<FireBaseCommander>(go).isCompleted = true;   // ticked on the prefab: nothing in the code sets it
-			Transform weapon = Go("Turret", t, new Vector3(0, 6, 0)).transform;
-			Weapons(weapon, d);
 			if (GameTool.isDefenceBuilding(type) && type != 207)
-				f.currentWeapon = weapon;   // a tower's own weapon: installed once it is built
+			{
+				f.currentWeapon = Go("Turret", t, new Vector3(0, 6, 0)).transform;   // a tower's own weapon: installed once it is built
+				Weapons(f.currentWeapon, d);
+			}
 		}
 		if (type == 209)
 		{

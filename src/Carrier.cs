@@ -94,6 +94,14 @@ public class Carrier : MonoBehaviour
                     break;
                 }
             }
+            Firebase firebase = targetUnit.GetComponent<Firebase>();
+            if (firebase && firebase.addonWeapon != null && firebase.addonWeapon.Length > currentCargoId)
+            {
+                firebase.addonWeapon[currentCargoId].SetActive(true);
+                firebase.currentWeapon = firebase.addonWeapon[currentCargoId].transform;
+                firebase.weaponInstalled = true;
+                targetUnit.activeUnit();
+            }
             activeCraneHand(false);
         }
     }

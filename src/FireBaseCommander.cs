@@ -81,7 +81,7 @@ public class FireBaseCommander : Commander
             tempGuardRange = unitStatus.guardrange;
             if (unitStatus.teamId != string.Empty)
             {
-                if (teamId==string.Empty)
+                if (teamId!=unitStatus.teamId)
                 {
                     playerId = unitStatus.playerId;
                     teamId = unitStatus.teamId;

@@ -65,12 +65,49 @@ public class CombatTests
 		Game.Do("wait 5");
 		Assert.True(enemy.currentHealth < enemy.initialHealth);
 
-		firebase.createFirebaseWeapon(0, 300);   // the fire base's weapon button (UnitDetail)
-		string bought = Game.Do("wait 1", "show");
+		// selected, its first weapon bought once however often pressed; a helicopter flies it in and it fights
+		string bought = Game.Do(ClickOn(firebase), "button AbilityButton1", "wait 0.5", "button AbilityButton1", "wait 0.5", "show");
 		Assert.Contains("text ResourceText: 5700", bought);
 		Assert.Matches(@"NFUnit UH-60\(Clone\) player 1 at \(60, [\d.]+, -4\d\d", bought);
 		Assert.Matches(@"NFUnit UH-60\(Clone\) player 1 at \(60, [\d.]+, -3\d\d", Game.Do("wait 4", "show"));   // on its way, the weapon hanging
 		Assert.True(firebase.currentCarrier.GetComponent<Carrier>().cargo[0].activeSelf);
+		Assert.True(FlownInWeaponFires(firebase, new Vector3(60, 1.5f, -100)));
+	}
+
+	// a fire base of the player's own fights with the weapon flown in and nobody inside; with too little money none comes
+	[Fact]
+	public void AFireBasesFlownInWeaponFightsWithNobodyInside()
+	{
+		Skirmish();
+		Firebase firebase = GameTool.createBuildingForPlayer(207, "1", new Vector3(60, 0, -200), Quaternion.identity, true).GetComponent<Firebase>();
+		PlayerManager player = GameTool.getPlayerSet().getPlayerManager("1");
+		player.spendResource(5800);
+		Assert.Contains("text ResourceText: 200", Game.Do("wait 1", ClickOn(firebase), "button AbilityButton2", "wait 0.5", "show"));
+		Assert.Null(firebase.currentCarrier);
+		player.refund(5800);
+		Assert.Contains("text ResourceText: 5600", Game.Do("button AbilityButton2", "wait 0.5", "show"));
+		Assert.True(FlownInWeaponFires(firebase, new Vector3(60, 1.5f, -150)));
+	}
+
+	static string ClickOn(Component c)
+	{
+		Vector3 s = Camera.main.WorldToScreenPoint(c.transform.position);
+		return "click left " + (int)s.x + " " + (int)s.y;
+	}
+
+	// once the carrier has set it down, the fire base's new weapon launches its rockets at an enemy put in its range
+	static bool FlownInWeaponFires(Firebase firebase, Vector3 enemyAt)
+	{
+		for (int i = 0; i < 30 && !firebase.weaponInstalled; i++)
+			Game.Do("wait 1");
+		Assert.True(firebase.weaponInstalled);
+		Place(13, "2", enemyAt.x, enemyAt.z);
+		for (int i = 0; i < 40; i++)
+			if (Object.FindObjectsOfType<Rocket>().Any(r => r.transform.parent == null && r.playerId == "1" && Vector3.Distance(r.transform.position, firebase.currentWeapon.position) < 15))
+				return true;
+			else
+				Game.Do("wait 0.25");
+		return false;
 	}
 
 	// damage type 1 normal, 2 anti armour, 3 explosion, 4 (siege) against armour 1 light, 2 heavy, 3 building, 4 infantry;

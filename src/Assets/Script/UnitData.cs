@@ -4093,6 +4093,41 @@ public class UnitData : MonoBehaviour
                 return uads;
             //end of building select
 
+            //begin of firebase weapon select
+            case 31:
+                uads.id = 31;
+                uads.name = "Missile Turret";
+                uads.type = 3;
+                uads.requirement = 0;
+                uads.index = 0;
+                uads.price = 300;
+                uads.iconPath = "Icons/Units/unit_21_0";
+                uads.description = "Flown in by helicopter, attack ground and air targets.";
+                return uads;
+
+            case 32:
+                uads.id = 32;
+                uads.name = "Rocket Artillery";
+                uads.type = 3;
+                uads.requirement = 0;
+                uads.index = 1;
+                uads.price = 400;
+                uads.iconPath = "Icons/Units/unit_17_0";
+                uads.description = "Flown in by helicopter, attack ground targets with rocket salvos.";
+                return uads;
+
+            case 33:
+                uads.id = 33;
+                uads.name = "Howitzer";
+                uads.type = 3;
+                uads.requirement = 0;
+                uads.index = 2;
+                uads.price = 400;
+                uads.iconPath = "Icons/Units/unit_16_0";
+                uads.description = "Flown in by helicopter, attack ground targets from afar.";
+                return uads;
+            //end of firebase weapon select
+
             default:
                 return uads;
         }
