@@ -141,7 +141,7 @@ public static class Host
 	// A click on the UI button NAME shown on the screen: the pointer comes over it, clicks, and leaves.
 	static void PressButton(string name, TextWriter output)
 	{
-		Button button = EngineLoop.SceneObjects.Where(g => g && g.name == name && Drawn(g.transform)).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b && b.isActiveAndEnabled);
+		Button button = Shown<Button>(name);
 		if (button == null)
 		{
 			output.WriteLine("no button " + name);   // none shown by that name
@@ -164,10 +164,16 @@ public static class Host
 		Step();
 	}
 
+	// the UI element T on the GameObject NAME that the screen shows, or null
+	static T Shown<T>(string name) where T : Behaviour
+	{
+		return EngineLoop.SceneObjects.Where(g => g && g.name == name && Drawn(g.transform)).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c && c.isActiveAndEnabled);
+	}
+
 	// A drag of the slider NAME shown on the screen to VALUE (0 to 1).
 	static void MoveSlider(string name, float value, TextWriter output)
 	{
-		Slider slider = EngineLoop.SceneObjects.Where(g => g && g.name == name && Drawn(g.transform)).Select(g => g.GetComponent<Slider>()).FirstOrDefault(s => s && s.isActiveAndEnabled);
+		Slider slider = Shown<Slider>(name);
 		if (slider == null)
 			output.WriteLine("no slider " + name);
 		else

@@ -510,13 +510,13 @@ public static class Prefabs
 			f.carrier = new[] { Get(data.getUnitData(62).prefabId, () => Unit(62, data.getUnitData(62))).transform };
 			f.weaponPos = new[] { new Vector3(0, 8, 0), new Vector3(-3, 8, 0), new Vector3(3, 8, 0) };
 			// and the weapons themselves, there and off until flown in: missiles (for air too), rocket artillery, a howitzer
-			int[] addons = { 21, 17, 16 };
-			f.addonWeapon = addons.Select((w, i) => Go("AddonWeapon" + (i + 1), t, f.weaponPos[i])).ToArray();
-			for (int i = 0; i < addons.Length; i++)
+			f.addonWeapon = new[] { 21, 17, 16 }.Select((w, i) =>
 			{
-				Weapons(f.addonWeapon[i].transform, data.getUnitData(addons[i]));
-				f.addonWeapon[i].SetActive(false);
-			}
+				GameObject addon = Go("AddonWeapon" + (i + 1), t, f.weaponPos[i]);
+				Weapons(addon.transform, data.getUnitData(w));
+				addon.SetActive(false);
+				return addon;
+			}).ToArray();
 			Set(f.addonWeapon[0].GetComponent<RocketTurret>(), "attackTargetType", 3);
 			Add<FireBaseCommander>(go).isCompleted = true;   // ticked on the prefab: nothing in the code sets it
 			if (GameTool.isDefenceBuilding(type) && type != 207)

@@ -610,9 +610,9 @@ public static class Scenes
 		string[] difficulty = { Config.CLOSE_SLOT_STRING, Config.DIFFICULTY_0_NAME, Config.DIFFICULTY_1_NAME, Config.DIFFICULTY_2_NAME, Config.DIFFICULTY_3_NAME };
 		string[] difficultyCN = { Language.CN_HOST_DIFFICULTY_OPEN, Language.CN_HOST_DIFFICULTY_EASY, Language.CN_HOST_DIFFICULTY_NORMAL, Language.CN_HOST_DIFFICULTY_HARD, Language.CN_HOST_DIFFICULTY_BRUTAL };
 		string[] colors = { "Blue", "Red", "Green", "Yellow", "Purple", "Orange" };
-		System.Func<string, string[], string[], int, HorizontalSelector> selector = (name, items, itemsCN, index) =>
+		System.Func<Transform, string, string[], string[], int, HorizontalSelector> selector = (parent, name, items, itemsCN, index) =>
 		{
-			HorizontalSelector s = Ui<HorizontalSelector>(name, name.StartsWith("Player") ? pages[name.EndsWith("1V1") ? 0 : 1] : t);
+			HorizontalSelector s = Ui<HorizontalSelector>(name, parent);
 			s.itemList = items.ToList();
 			s.itemListCN = (itemsCN ?? items).ToList();
 			s.index = index;
@@ -621,17 +621,18 @@ public static class Scenes
 			Btn(name + "Next", s.transform, s.ForwardClick, "", 100, 0);
 			return s;
 		};
-		ui.languageSelector = selector("LanguageSelector", new[] { "English", "Chinese" }, new[] { "English", "中文" }, 0);
+		ui.languageSelector = selector(t, "LanguageSelector", new[] { "English", "Chinese" }, new[] { "English", "中文" }, 0);
 		foreach (string p in new[] { "1V1", "" })
 		{
-			Set(ui, "player1FactionSelector" + p, selector("Player1Faction" + (p == "" ? "2V2" : p), factions, factionsCN, 1));
-			Set(ui, "player1ColorSelector" + p, selector("Player1Color" + (p == "" ? "2V2" : p), colors, null, 0));
+			Transform page = pages[p == "" ? 1 : 0];
+			Set(ui, "player1FactionSelector" + p, selector(page, "Player1Faction" + (p == "" ? "2V2" : p), factions, factionsCN, 1));
+			Set(ui, "player1ColorSelector" + p, selector(page, "Player1Color" + (p == "" ? "2V2" : p), colors, null, 0));
 			for (int i = 2; i <= (p == "" ? 4 : 2); i++)
 			{
 				string n = "Player" + i;
-				Set(ui, "player" + i + "DifficultySelector" + p, selector(n + "Difficulty" + (p == "" ? "2V2" : p), difficulty, difficultyCN, 2));
-				Set(ui, "player" + i + "FactionSelector" + p, selector(n + "Faction" + (p == "" ? "2V2" : p), factions, factionsCN, i == 3 ? 1 : 2));
-				Set(ui, "player" + i + "ColorSelector" + p, selector(n + "Color" + (p == "" ? "2V2" : p), colors, null, i - 1));
+				Set(ui, "player" + i + "DifficultySelector" + p, selector(page, n + "Difficulty" + (p == "" ? "2V2" : p), difficulty, difficultyCN, 2));
+				Set(ui, "player" + i + "FactionSelector" + p, selector(page, n + "Faction" + (p == "" ? "2V2" : p), factions, factionsCN, i == 3 ? 1 : 2));
+				Set(ui, "player" + i + "ColorSelector" + p, selector(page, n + "Color" + (p == "" ? "2V2" : p), colors, null, i - 1));
 			}
 		}
 		ui.scrollSpeedSlider = Ui<Slider>("ScrollSpeedSlider", t, 0, 100);
