@@ -39,7 +39,7 @@ public static class Host
 		{
 			switch (a[0].ToLowerInvariant())
 			{
-				case "wait": EngineLoop.Run(F(a[1])); break;
+				case "wait": for (int i = (int)Math.Round(F(a[1]) / FrameTime); i > 0; i--) Step(); break;
 				case "key": Tap(v => Input.SetKey(Key(a[1]), v)); break;
 				case "hold": Input.SetKey(Key(a[1]), true); Step(); break;
 				case "release": Input.SetKey(Key(a[1]), false); Step(); break;

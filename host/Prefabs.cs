@@ -523,6 +523,12 @@ public static class Prefabs
 			{
 				f.currentWeapon = Go("Turret", t, new Vector3(0, 6, 0)).transform;   // a tower's own weapon: installed once it is built
 				Weapons(f.currentWeapon, d);
+				Turret gun = f.currentWeapon.GetComponent<Turret>();
+				if (gun)
+				{
+					gun.actived = true;   // switched on on the prefab; it fires at what the commander finds once built
+					Add<Rigidbody>(go).isKinematic = true;   // what its shots push back against
+				}
 			}
 		}
 		if (type == 209)

@@ -4,7 +4,8 @@ using Xunit;
 
 // jobs 7 and 16: units in range find an enemy and fire the weapons of their kind, the dead explode, give experience and
 // free population; infantry garrison a fire base that then fights, its relay point is set, and a weapon bought for it
-// is flown in; and the rules these rest on: damage by armour type, target search range, a turret's ballistic rocket
+// is flown in; a defence tower a worker builds fires once it stands; and the rules these rest on: damage by armour
+// type, target search range, a turret's ballistic rocket
 public class CombatTests
 {
 	static ToolManager Skirmish()
@@ -87,6 +88,20 @@ public class CombatTests
 		player.refund(5800);
 		Assert.Contains("text ResourceText: 5600", Game.Do("button AbilityButton2", "wait 0.5", "show"));
 		Assert.True(FlownInWeaponFires(firebase, new Vector3(60, 1.5f, -150)));
+	}
+
+	// a cannon base the worker puts up fires at the enemy in its range once it is built, not before
+	[Fact]
+	public void AWorkerBuiltCannonBaseFiresOnceItIsBuilt()
+	{
+		Skirmish();
+		GameTool.createBuildingForPlayer(205, "1", new Vector3(60, 0, -300), Quaternion.identity, true);   // the radar center it needs
+		UnitStatusControl enemy = Place(2, "2", 25, -215);   // an unarmed worker before it
+		Game.Do("wait 1", "click left 1116 669", "button AbilityButton9", "mouse 1200 800", "wait 0.2", "click left 1200 800", "wait 12");
+		Assert.Equal(enemy.initialHealth, enemy.currentHealth);
+		Game.Do("wait 18");
+		Assert.True(Object.FindObjectsOfType<Building>().Single(b => b.buildType == 229).buildCompleted);
+		Assert.True(enemy.currentHealth < enemy.initialHealth);
 	}
 
 	static string ClickOn(Component c)

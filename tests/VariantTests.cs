@@ -20,6 +20,9 @@ public class VariantTests
 		Assert.DoesNotContain(home, Game.Do("mouse 960 900", "vr touchpad", "wait 1", "show"));
 		Assert.Contains(home, Game.Do("vr grip", "wait 1", "show"));
 		Assert.Contains("ResourceText: 4500", Game.Do("button AbilityButton1", "show"));   // the worker's panel: its first building paid for
+		// the controller follows the still pointer while time passes: the preview is on the resource point, a tap places it
+		Assert.Contains("Preview1 Resource Center Preview(Clone) at (-40, 0, -280)", Game.Do("mouse 300 700", "wait 0.3", "show"));
+		Assert.Contains("Resource Center(Clone) player 1 at (-40, 0, -280)", Game.Do("vr trigger", "wait 12", "show"));
 	}
 
 	// the testing build starts a game at once with its start units; the movie build plays its test movies on keys
