@@ -23,7 +23,6 @@ public static class EngineLoop {
 	public static Func<string, bool> sceneBuilder;
 	public static IEnumerable<GameObject> SceneObjects => objects.Where(g => !g.destroyed).ToArray();
 	public static GameObject CreatePrefab(string name) => new GameObject(name, false);
-	public static void Run(float seconds) { for (int i = (int)Math.Round(seconds * 60); i > 0; i--) Frame(1f / 60f); }
 	public static void Frame(float dt) {
 		Time.frameCount++; Time.unscaledDeltaTime = dt; Time.realtimeSinceStartup += dt;
 		float scaled = dt * Time.timeScale;
