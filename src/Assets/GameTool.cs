@@ -492,7 +492,7 @@ public class GameTool : MonoBehaviour {
 			if (selfPlayerId == targetPlayerId) {
 				return true;
 			} else {
-				return true;
+				return false;
 			}
 		}
 	}
