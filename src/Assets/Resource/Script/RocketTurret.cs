@@ -674,8 +674,11 @@ public class RocketTurret : MonoBehaviour
                                 }
                             }
 
-                            fireTimer = fireTime;
-                            currentVolleyTube++;
+                            if (fire)
+                            {
+                                fireTimer = fireTime;
+                                currentVolleyTube++;
+                            }
                         }
                     }
                     else
