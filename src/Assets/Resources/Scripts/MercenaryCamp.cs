@@ -409,8 +409,11 @@ public class MercenaryCamp : MonoBehaviour
             captured = true;
             bar.value = maxScore;
             bar.enabled = false;
-            timeTextBoard.enabled = true;
-            reviveTimer = reviveTime;
+            if (!isUniqueCamp)
+            {
+                timeTextBoard.enabled = true;
+                reviveTimer = reviveTime;
+            }
             showBar(false);
         }
         else if (score >= maxScore)
@@ -427,8 +430,11 @@ public class MercenaryCamp : MonoBehaviour
             captured = true;
             bar.value = maxScore;
             bar.enabled = false;
-            timeTextBoard.enabled = true;
-            reviveTimer = reviveTime;
+            if (!isUniqueCamp)
+            {
+                timeTextBoard.enabled = true;
+                reviveTimer = reviveTime;
+            }
             showBar(false);
         }
         else
@@ -533,6 +539,8 @@ public class MercenaryCamp : MonoBehaviour
         int team2Count = 0;
         int sameAllianceCount = 0;
         int enemyAllianceCount = 0;
+        int sameAllianceCount2 = 0;
+        int enemyAllianceCount2 = 0;
 
         //calculate
         if (unitOnMap != null && unitOnMap.Length > 0) //not null
@@ -563,11 +571,11 @@ public class MercenaryCamp : MonoBehaviour
                             team2Count++;
                             if (tempC.getPlayerId() == "2")
                             {
-                                sameAllianceCount++;
+                                sameAllianceCount2++;
                             }
                             else if (tempC.getPlayerId() == "4")
                             {
-                                enemyAllianceCount++;
+                                enemyAllianceCount2++;
                             }
                         }
                     }
@@ -602,11 +610,11 @@ public class MercenaryCamp : MonoBehaviour
         }
         else if (score < 0) //team2 winning
         {
-            if (sameAllianceCount > enemyAllianceCount)
+            if (sameAllianceCount2 > enemyAllianceCount2)
             {
                 winPlayerId = "2";
             }
-            else if (sameAllianceCount < enemyAllianceCount)
+            else if (sameAllianceCount2 < enemyAllianceCount2)
             {
                 winPlayerId = "4";
             }
