@@ -319,8 +319,8 @@ public class Ship : MonoBehaviour {
         if (explosionSmallPrefab)
         {
             Transform effect = (Transform)Instantiate(explosionSmallPrefab, position, transform.rotation);
-            explosion = effect.transform.GetComponent<UnitExplosion>();
-            explosion.explode();
+            UnitExplosion smallExplosion = effect.transform.GetComponent<UnitExplosion>();
+            smallExplosion.explode();
         }
     }
 
