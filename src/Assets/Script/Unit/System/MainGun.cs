@@ -101,15 +101,14 @@ public class MainGun : MonoBehaviour {
     void Start() {
         commander = transform.GetComponent<InfantryCommander>();
         airSupport = gameObject.AddComponent<AirSupport>(); 
+        if (bulletNum < 1) {
+            bulletNum = 1;
+        }
         if (type == 0 || type == 2) {
             firstReloadBullet();
         }
         else if (type == 1) {
             firstReloadRocket();
-        }
-
-        if (bulletNum < 1) {
-            bulletNum = 1;
         }
     }
 
@@ -122,6 +121,13 @@ public class MainGun : MonoBehaviour {
                 }
                 else {
                     aimCoolDownTimer = 0;
+                }
+
+                if (grenadeTimer > 0) {
+                    grenadeTimer -= Time.fixedDeltaTime;
+                }
+                else {
+                    grenadeTimer = 0;
                 }
 
                 if (aiming) {
@@ -500,15 +506,16 @@ public class MainGun : MonoBehaviour {
         airSupport.playerId = unit.playerId;
         airSupport.airSupportType = airSupportType;
 
-        Vector3 temp = attackTarget.position - transform.position;
+        Transform target = aimingTarget ? aimingTarget : attackTarget;
+        Vector3 temp = target.position - transform.position;
         temp = temp.normalized;
         temp.y = 0;
         Vector3 start = transform.position;
         start.y = Config.PLANE_HEIGHT;
-        Vector3 end = attackTarget.position;
+        Vector3 end = target.position;
         airSupport.summonPoint = start;
         airSupport.targetPoint = end;
-        airSupport.CallAirSupportInfantry(attackTarget);
+        airSupport.CallAirSupportInfantry(target);
     }
 
     public void setAiming(bool input) {
