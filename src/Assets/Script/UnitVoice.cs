@@ -120,6 +120,7 @@ public class UnitVoice : MonoBehaviour {
 			}
 			else
 			{
+				locked = false;
 				SayYes();
 			}
         }
