@@ -120,6 +120,10 @@ public class ButtonHighlighter: MonoBehaviour
         if (step == 1)
         {
             hideMainImage();
+            for (int i = 0; i < 4; i ++)
+            {
+                highlightPartImage[i].overrideSprite = null;
+            }
         }
         else if (step == 2)
         {
