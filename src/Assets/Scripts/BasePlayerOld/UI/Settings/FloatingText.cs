@@ -71,10 +71,12 @@ public class FloatingText: MonoBehaviour
         if (clip)
         {
             audioSource.clip = clip;
+            audioSource.Play();
         }
         else if (sound)
         {
             audioSource.clip = sound;
+            audioSource.Play();
         }
         started = true;
     }
