@@ -143,6 +143,7 @@ public class JetCommander : Commander {
 				} else {
 					if (tm.getDistanceHr(currentMovePoint, currentMoveTarget.position) > refreshDistance) {
 						MoveToPosition(currentMoveTarget.position);
+						status = 2;
 					}
 				}
 			}
@@ -591,13 +592,13 @@ public class JetCommander : Commander {
 	public bool findTarget(Vector3 searchPoint) {
 		// attack air & ground
 		if (unitStatus.attackGround && unitStatus.attackAir) {
-			detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander (transform.position, unitStatus.guardrange, teamId);
+			detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander (searchPoint, unitStatus.guardrange, teamId);
 			if (detectedEnemyTarget != null && stance >= 2) {
 				currentAttackTargetType = 2;
 				AttackTarget (detectedEnemyTarget);
 				status = 3;
 			} else {
-				detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander (transform.position, unitStatus.guardrange, teamId);
+				detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander (searchPoint, unitStatus.guardrange, teamId);
 				if (detectedEnemyTarget != null && stance >= 2) {
 					currentAttackTargetType = 1;
 					AttackTarget (detectedEnemyTarget);
@@ -612,7 +613,7 @@ public class JetCommander : Commander {
 			}
 		// attack ground
 		} else if (unitStatus.attackGround) {
-			detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander (transform.position, unitStatus.guardrange, teamId);
+			detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander (searchPoint, unitStatus.guardrange, teamId);
 			if (detectedEnemyTarget != null && stance >= 2) {
 				currentAttackTargetType = 1;
 				AttackTarget (detectedEnemyTarget);
@@ -626,7 +627,7 @@ public class JetCommander : Commander {
 			}
 		// attack air
 		} else if (unitStatus.attackAir) {
-			detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander (transform.position, unitStatus.guardrange, teamId);
+			detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander (searchPoint, unitStatus.guardrange, teamId);
 			if (detectedEnemyTarget != null && stance >= 2) {
 				currentAttackTargetType = 2;
 				AttackTarget (detectedEnemyTarget);
