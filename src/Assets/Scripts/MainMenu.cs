@@ -39,6 +39,7 @@ public class MainMenu : MonoBehaviour {
 	}
 	public void openMenu(){
 		isActive = true;
+		this.enabled = true;
 		isOpening = true;
 		currentNum = 0;
 		changeTimer = changeTime;
