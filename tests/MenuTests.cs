@@ -65,6 +65,9 @@ public class MenuTests
 		string resumed = Do("button ResumeButton|wait 3|show");
 		Assert.DoesNotContain("ResumeButtonLabel", resumed);
 		Assert.NotEqual(Units(paused), Units(resumed));
+		// shut again before its buttons have opened, the menu leaves time running
+		string shut = Do("button MenuButton|button MenuButton|click right 1000 600|wait 1|show");
+		Assert.NotEqual(Units(shut), Units(Do("wait 2|show")));
 		string restarted = Do("key Escape|wait 0.5|button RestartButton|wait 1|show");
 		Assert.Contains("scene Railway", restarted);
 		Assert.Contains("NFUnit Construction Vehicle(Clone) player 1 at (15, 1.5, -275)", restarted);

@@ -57,6 +57,7 @@ public class MainMenuPanel : MonoBehaviour {
 	public void hide(){
 		transform.localPosition = hidePos;
 		isShown = false;
+		isOpening = false;
 	}
 	public void show(){
 		transform.localPosition = startPos;
