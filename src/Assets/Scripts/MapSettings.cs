@@ -100,7 +100,7 @@ public class MapSettings : MonoBehaviour {
 				{
 					if (item.materials[0] != null)
 					{
-                        tempName = item.materials[0].name;
+                        tempName = item.sharedMaterials[0].name;
 						if (!tempName.Contains("_c") && !tempName.Contains("_vr") && tempName != "Ground")
 						{
 							item.shadowCastingMode = ShadowCastingMode.Off;
@@ -118,7 +118,7 @@ public class MapSettings : MonoBehaviour {
 			var item = skinnedMeshRenderers[i];
 			if (item.materials[0])
 			{
-                tempName = item.materials[0].name;
+                tempName = item.sharedMaterials[0].name;
 				if (!tempName.Contains("_c") && !tempName.Contains("_vr") && tempName != "Ground")
 				{
 					item.shadowCastingMode = ShadowCastingMode.Off;

@@ -43,6 +43,7 @@ public class Renderer : Component {
 	Material[] slots = { new Material { name = "Default-Material" } };
 	public Material[] materials { get => (Material[])slots.Clone(); set => slots = (Material[])value.Clone(); }
 	public Material material { get => slots[0]; set => slots[0] = value; }
+	public Material[] sharedMaterials => materials;
 }
 public class MeshRenderer : Renderer {}
 public class SkinnedMeshRenderer : Renderer {}
