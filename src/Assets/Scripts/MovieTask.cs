@@ -787,7 +787,11 @@ public class MovieTask : MonoBehaviour{
 			UnitStatusControl us = tm.createUnitFromPrefab(createPlayer2AFJetPrefabs[i],point,"2");
 			us.transform.rotation = createPlayer2AFJetPrefabs[i].transform.rotation;
 			player2JetList.Add(us.transform);
-			player2AFBuildingList[i/2].GetComponent<JetCarrier>().setJet(us.GetComponent<Jet>());
+			if(player2AFBuildingList.Count > 1){
+				player2AFBuildingList[i/2].GetComponent<JetCarrier>().setJet(us.GetComponent<Jet>());
+			} else {
+				player2AFBuildingList[0].GetComponent<JetCarrier>().setJet(us.GetComponent<Jet>());
+			}
 			us.activeUnit();
 			if(!isPlayer2AFJetParking){ /*如果飞机不在停泊状态，而是处于飞行状态*/
 				Jet jt = us.GetComponent<Jet>();
