@@ -134,24 +134,24 @@ public class TaskEvent : MonoBehaviour
                 }
 
                 if (armorAssaultToPoint_TargetPoints != null && armorAssaultToPoint_TargetPoints.Length == armorAssaultToPoint_SummonPoints.Length) {
-                    for (int i = armorAssaultToPoint_Team.Count - 1; i >= armorAssaultToPoint_Team.Count - armorAssaultToPoint_SummonPoints.Length; --i) {
-                        if (armorAssaultToPoint_Team[i] != null) {
-                            commander = armorAssaultToPoint_Team[i].GetComponent<Commander>();
+                    for (int i = armorAssaultToPoint_SummonPoints.Length - 1, k = armorAssaultToPoint_Team.Count; i >= 0; --i) {
+                        if (armorAssaultToPoint_SummonPoints[i] != null && armorAssaultToPoint_Team[--k] != null) {
+                            commander = armorAssaultToPoint_Team[k].GetComponent<Commander>();
                             if (commander) {
                                 if (armorAssaultToPoint_isAttackMove) {
-                                    commander.AttackMoveToPosition(armorAssaultToPoint_TargetPoints[i - (armorAssaultToPoint_Team.Count - armorAssaultToPoint_TargetPoints.Length)].position);
+                                    commander.AttackMoveToPosition(armorAssaultToPoint_TargetPoints[i].position);
                                 }
                                 else {
-                                    commander.MoveToPosition(armorAssaultToPoint_TargetPoints[i - (armorAssaultToPoint_Team.Count - armorAssaultToPoint_TargetPoints.Length)].position);
+                                    commander.MoveToPosition(armorAssaultToPoint_TargetPoints[i].position);
                                 }
                             }
                         }
                     }
                 }
                 else if (armorAssaultToPoint_TargetPoint != null) {
-                    for (int i = armorAssaultToPoint_Team.Count - 1; i >= armorAssaultToPoint_Team.Count - armorAssaultToPoint_SummonPoints.Length; --i) {
-                        if (armorAssaultToPoint_Team[i] != null) {
-                            commander = armorAssaultToPoint_Team[i].GetComponent<Commander>();
+                    for (int i = armorAssaultToPoint_SummonPoints.Length - 1, k = armorAssaultToPoint_Team.Count; i >= 0; --i) {
+                        if (armorAssaultToPoint_SummonPoints[i] != null && armorAssaultToPoint_Team[--k] != null) {
+                            commander = armorAssaultToPoint_Team[k].GetComponent<Commander>();
                             if (commander) {
                                 if (armorAssaultToPoint_isAttackMove) {
                                     commander.AttackMoveToPosition(armorAssaultToPoint_TargetPoint.position);
@@ -230,7 +230,7 @@ public class TaskEvent : MonoBehaviour
                                         targetPos = armorAssaultToPoint_TargetPoint.position;
                                     }
                                     else {
-                                        targetPos = armorAssaultToPoint_TargetPoints[i].position;
+                                        targetPos = armorAssaultToPoint_TargetPoints[i % armorAssaultToPoint_TargetPoints.Length].position;
                                     }
                                     if (armorAssaultToPoint_isAttackMove) {
                                         commander.AttackMoveToPosition(targetPos);
