@@ -166,6 +166,8 @@ public class ShipCommander : Commander
                 {
                     enemyFaced = false;
                     turning = 0;
+                    agent.isStopped = false;
+                    agent.SetDestination(currentAttackTargetPos);
                 }
             }
         }
@@ -239,6 +241,7 @@ public class ShipCommander : Commander
                 else if (tm.getDistanceHr(currentMovePoint, currentMoveTarget.position) > refreshDistance)
                 {
                     MoveToPosition(currentMoveTarget.position);
+                    status = GameData.STATUS_FOLLOW;
                 }
             }
             else if (status == GameData.STATUS_FIGHT)
