@@ -260,8 +260,8 @@ public class menuCamera : MonoBehaviour{
 		float xTimesXRate;
 		Vector3 p = this.transform.position;
 		float h = p.y;
-		float x = Mathf.Abs (this.transform.rotation.x);
-		xTimesXRate = h / Mathf.Tan (x + 0.2f);
+		float x = Mathf.Abs (Mathf.DeltaAngle (0f, this.transform.eulerAngles.x)) * Mathf.Deg2Rad;
+		xTimesXRate = h / Mathf.Tan (x);
 		this.transform.position = new Vector3 (pos.x, this.transform.position.y, pos.z) - xTimesXRate * (new Vector3(this.transform.forward.x,0,this.transform.forward.z)).normalized;
 	}
 	public void warning(Vector3 pos){
