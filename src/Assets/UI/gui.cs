@@ -76,7 +76,9 @@ public class gui : MonoBehaviour {
 
         if (Event.current.type.Equals(EventType.Repaint)) {
 			switch (cursorState) {
-				case CursorState.normal: {
+				case CursorState.normal:
+				case CursorState.hoverRepair:
+				case CursorState.hoverTarget: {
 					hideCursor(false);
 					break;
 				}
