@@ -324,7 +324,10 @@ public class DestructableDoodads : MonoBehaviour
             else
             {
                   removeParts();
-                  depart();
+                  if (exploded == false)
+                  {
+                      depart();
+                  }
                 
                 transform.parent = null;
 
@@ -562,7 +565,10 @@ changeCollider(true);
         {
             for (int i = 0; i < removePart.Length; i++)
             {
-                Destroy(removePart[i].gameObject);
+                if (removePart[i])
+                {
+                    Destroy(removePart[i].gameObject);
+                }
             }
         }
     }
