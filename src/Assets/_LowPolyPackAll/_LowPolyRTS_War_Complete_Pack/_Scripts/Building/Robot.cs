@@ -230,7 +230,7 @@ public class Robot : MonoBehaviour
         transform.position = startPos;
         axis1.rotation = axis1RotationEnd;
         axis2.rotation = axis2RotationEnd;
-        axis3.rotation = axis2RotationStart;
+        axis3.rotation = axis3RotationStart;
     }
 
     public void putOnTrack(Transform wheel)
@@ -238,7 +238,7 @@ public class Robot : MonoBehaviour
         transform.position = startPos;
         axis1.rotation = axis1RotationEnd;
         axis2.rotation = axis2RotationEnd;
-        axis3.rotation = axis2RotationStart;
+        axis3.rotation = axis3RotationStart;
 
         Vector3 dis = wheel.position - robotHand.position;
         transform.position += dis;
@@ -266,7 +266,7 @@ public class Robot : MonoBehaviour
 
         axis1.rotation = axis1RotationStart;
         axis2.rotation = axis2RotationStart;
-        axis3.rotation = axis2RotationStart;
+        axis3.rotation = axis3RotationStart;
 
         trackMoveTo = true;
         trackMoveStartPos = transform.position;
