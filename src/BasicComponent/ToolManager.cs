@@ -454,6 +454,7 @@ public class ToolManager : MonoBehaviour {
 					unitStatusC = go.GetComponent<UnitStatusControl> ();
 					temPlayerId = unitStatusC.getPlayerId ();
 					if (isEnemyPlayer (temPlayerId, playerId) 
+						&& getTeamId (temPlayerId) != getTeamId (playerId)
 						&& unitStatusC) {
 						if (!unitStatusC.canNotBeLocked (getTeamId (playerId))) {
 							if (!teamList.Contains (go)) {
@@ -488,7 +489,7 @@ public class ToolManager : MonoBehaviour {
 					go = cArray [i].transform.root.gameObject;
 					unitStatusC = go.GetComponent<UnitStatusControl> ();
 					temPlayerId = unitStatusC.getPlayerId ();
-					if (isEnemyPlayer (temPlayerId, playerId) && unitStatusC) {
+					if (isEnemyPlayer (temPlayerId, playerId) && getTeamId (temPlayerId) != getTeamId (playerId) && unitStatusC) {
 						if (!unitStatusC.canNotBeAttacked (getTeamId (playerId))) {
 							if (!teamList.Contains (go)) {
 								teamList.Add (go);
