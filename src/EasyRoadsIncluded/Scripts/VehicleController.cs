@@ -328,6 +328,13 @@ public class VehicleController : MonoBehaviour
                 m_WheelColliders[i].brakeTorque = handbrake * m_MaxHandbrakeTorque;
             }
         }
+        else
+        {
+            for (int i = 0; i < wheelSize; i++)
+            {
+                m_WheelColliders[i].brakeTorque = 0f;
+            }
+        }
 
         updateWheels();
         AddDownForce();
