@@ -30,7 +30,10 @@ public class VehicleToken : MonoBehaviour
             if (agent.destination.x < 100000f)
             {
                 movePoint = agent.destination;
-                target.position = movePoint;
+                if (target)
+                {
+                    target.position = movePoint;
+                }
             }
         }
     }
