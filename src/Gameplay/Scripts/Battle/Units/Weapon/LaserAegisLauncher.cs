@@ -143,7 +143,7 @@ public class LaserAegisLauncher : MonoBehaviour
                     {
                         coolDownTimer = coolDownTime;
                         fired = false;
-                        currentTargetRocket.getDamage(5);
+                        if (currentTargetRocket != null) currentTargetRocket.getDamage(5);
                         if(currentTargetRocket == null || !currentTargetRocket.canBeAttacked())
                         {
                             laserBeam.StopLaserFire();
