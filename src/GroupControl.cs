@@ -660,6 +660,10 @@ public class GroupControl : MonoBehaviour
         for (int i = 0; i < selectedGameObjects.Count; i++)
         {
             GameObject tFirebase = selectedGameObjects[i];
+            if (tFirebase == null)
+            {
+                continue;
+            }
             if (tFirebase.GetComponent<Firebase>())
             {
                 tFirebase.GetComponent<Firebase>().getOut();
