@@ -659,7 +659,7 @@ public class UnitStatusControl : MonoBehaviour {
 			}
 
 			if (revealed) {
-				if (!isBuilding && !isFireBase) {
+				if (!isBuilding && !isFireBase && audio) {
 					if (!isAirUnit) {
 						Vector3 v = rigid.velocity;
 						if (v.magnitude >= 3.0f) {
@@ -2665,7 +2665,7 @@ public class UnitStatusControl : MonoBehaviour {
 
 	public bool canBeRepaired() {
 		// 2016.08.22 and done building
-		if (!isInfantry && !isBuilding && transform.root == null && jet==null && isActiveUnit()) {
+		if (!isInfantry && !isBuilding && transform.parent == null && jet==null && isActiveUnit()) {
 			return true;
 		}
 		return false;
