@@ -9,6 +9,7 @@ public class MusicManager : MonoBehaviour
     public AudioSource musicAudio;
     AudioClip currentMusic;
     int currentGameMusicIndex = -1;
+    bool musicStopped;
 
 	float currentMaxVolume ;
 
@@ -18,7 +19,7 @@ public class MusicManager : MonoBehaviour
 
     void Update()
     {
-        if (musicAudio && !musicAudio.isPlaying)
+        if (musicAudio && !musicAudio.isPlaying && !musicStopped)
         {
             if (currentMusic == menuMusic)
             {
@@ -37,6 +38,7 @@ public class MusicManager : MonoBehaviour
         {
             currentMaxVolume = musicAudio.volume;
 
+            musicStopped = false;
             currentMusic = menuMusic;
             musicAudio.clip = currentMusic;
             musicAudio.Play();
@@ -45,6 +47,7 @@ public class MusicManager : MonoBehaviour
 
     public void playRandomGameMusic()
     {
+        musicStopped = false;
         if (musicAudio && currentGameMusicList != null && currentGameMusicList.Count > 0)
         {
 
@@ -71,6 +74,7 @@ public class MusicManager : MonoBehaviour
     {
         if (musicAudio)
         {
+            musicStopped = true;
             musicAudio.Stop();
         }
     }
