@@ -427,6 +427,7 @@ public class Rocket : MonoBehaviour {
 
 	public void FireBalisticRocket (Vector3 targetPos, int attackType, Vector3 targetingOffset, RocketTube tube) {
 		currentLifeTime = lifeTime;
+		isFalling = false;
 		this.attackType = attackType;
 
 		fireTube = tube;
@@ -464,6 +465,7 @@ public class Rocket : MonoBehaviour {
 			scudMissileForce = calculateBestThrowSpeed(transform.position+tube.transform.forward*scudMissileHeight, missileTarget.position);
 			scudMissileTime = scudMissileHeight/(Vector3.Project(scudMissileForce, tube.transform.forward)).magnitude;
 			scudMissileTimer = scudMissileTime;
+			scudMissilePulled = false;
 			rigid.useGravity = false;
 			rigid.velocity = tube.transform.forward*(scudMissileHeight/scudMissileTime);
 		}
