@@ -408,6 +408,7 @@ public class Jet : MonoBehaviour {
 						transform.localPosition=endPos;
 						status=JET_STATUS_LANDING_5;
 						timer=skijumpLandTime3;
+						startRotation=transform.localRotation;
 						startPos=transform.localPosition;
 						endPos=skijumpPointLand.localPosition;
 						isTailOn=false;
