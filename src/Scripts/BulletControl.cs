@@ -191,20 +191,20 @@ public class BulletControl : MonoBehaviour
 	IEnumerator PlayHitArmorEffect(Vector3 position)
 	{
 		yield return null;
-		if (explosionPrefab)
+		if (hitArmorPrefab)
 		{
 			// hit effect
-			effect = Instantiate(explosionPrefab, position, transform.rotation) as Transform;
+			effect = Instantiate(hitArmorPrefab, position, transform.rotation) as Transform;
 		}
 	}
 
 	IEnumerator PlayHitStoneEffect(Vector3 position)
 	{
 		yield return null;
-		if (explosionPrefab)
+		if (hitStonePrefab)
 		{
 			// hit effect
-			effect = Instantiate(explosionPrefab, position, transform.rotation) as Transform;
+			effect = Instantiate(hitStonePrefab, position, transform.rotation) as Transform;
 		}
 	}
 
