@@ -57,7 +57,7 @@ public class BuildingGrid : MonoBehaviour
                     for (int column = currentColumn; column < (currentColumn + currentPreview.gridColumn); column++)
                     {
                         tempBlock = getBlock(row, column);
-                        if (tempBlock> 0)
+                        if (tempBlock>= 0)
                         {
                             result.Add(tempBlock);
                         }
@@ -71,7 +71,7 @@ public class BuildingGrid : MonoBehaviour
                     for (int column = currentColumn; column > (currentColumn - currentPreview.gridColumn); column--)
                     {
                         tempBlock = getBlock(row, column);
-                        if (tempBlock > 0)
+                        if (tempBlock >= 0)
                         {
                             result.Add(tempBlock);
                         }
@@ -85,7 +85,7 @@ public class BuildingGrid : MonoBehaviour
                     for (int column = currentColumn; column < (currentColumn + currentPreview.gridRow); column++)
                     {
                         tempBlock = getBlock(row, column);
-                        if (tempBlock > 0)
+                        if (tempBlock >= 0)
                         {
                             result.Add(tempBlock);
                         }
@@ -99,7 +99,7 @@ public class BuildingGrid : MonoBehaviour
                     for (int column = currentColumn; column > (currentColumn - currentPreview.gridRow); column--)
                     {
                         tempBlock = getBlock(row, column);
-                        if (tempBlock > 0)
+                        if (tempBlock >= 0)
                         {
                             result.Add(tempBlock);
                         }
