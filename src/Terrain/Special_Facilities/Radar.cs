@@ -116,7 +116,7 @@ public class Radar : MonoBehaviour
         actived = true;
         if (scanType == 2)
         {
-            timeHr = (2 * angleHr) / speedHr;
+            timeHr = (2 * angleHr) / Mathf.Abs(speedHr);
             timerHr = timeHr / 2;
             if (angleVt > 0)
             {
