@@ -628,7 +628,7 @@ public class TrainUnit : MonoBehaviour
 		{
 			instancedUnit = Instantiate(unitPrefabManager.getUnitPrefab(tempUnitData.prefabId), campCreatePoints[index].position, campCreatePoints[index].rotation);
 			statusControl = instancedUnit.GetComponent<UnitStatusControl>();
-			statusControl.setUnitInfo(playerIdInput, infantryId, temp.life, temp.armorType);
+			statusControl.setUnitInfo(playerIdInput, infantryId, tempUnitData.life, tempUnitData.armorType);
 			troopController = instancedUnit.GetComponent<Infantry>();
 			statusControl.activeUnit();
             instancedUnit.GetComponent<MainGun>().enabled = false;//can not fire with  main gun
