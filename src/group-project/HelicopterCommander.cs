@@ -181,6 +181,7 @@ public class HelicopterCommander : Commander
                 else if (tm.getDistanceHr(currentMovePoint, currentMoveTarget.position) > refreshDistance)
                 {
                     MoveToPosition(currentMoveTarget.position);
+                    status = Config.HELI_STATUS_FOLLOW;
                 }
             }
         }
@@ -390,6 +391,7 @@ public class HelicopterCommander : Commander
             isAttackMove = false;
             currentMovePointList.Clear();
             currentMovePoint = p;
+            currentMovePointList.Add(currentMovePoint);
             setTarget(p);
             fixGuardPoint = false;
 
@@ -782,7 +784,7 @@ public class HelicopterCommander : Commander
         if (unitStatus.attackGround && unitStatus.attackAir)
         {
             //find air target first, ignore nearest ground target
-            detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(transform.position, unitStatus.guardrange, teamId);
+            detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
             if (detectedEnemyTarget != null && stance >= Config.HELI_STANCE_DEFENSIVE)
             {
                 currentAttackTargetType = Config.HELI_ATTACKTARGET_HELI;
@@ -791,7 +793,7 @@ public class HelicopterCommander : Commander
             }
             else
             {
-                detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(transform.position, unitStatus.guardrange, teamId);
+                detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
                 if (detectedEnemyTarget != null && stance >= Config.HELI_STANCE_DEFENSIVE)
                 {
                     currentAttackTargetType = Config.HELI_ATTACKTARGET_GROUND;
@@ -809,7 +811,7 @@ public class HelicopterCommander : Commander
         }
         else if (unitStatus.attackGround)
         {
-            detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(transform.position, unitStatus.guardrange, teamId);
+            detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
             if (detectedEnemyTarget != null && stance >= Config.HELI_STANCE_DEFENSIVE)
             {
                 currentAttackTargetType = Config.HELI_ATTACKTARGET_GROUND;
@@ -826,7 +828,7 @@ public class HelicopterCommander : Commander
         }
         else if (unitStatus.attackAir)
         {
-            detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(transform.position, unitStatus.guardrange, teamId);
+            detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
             if (detectedEnemyTarget != null && stance >= Config.HELI_STANCE_DEFENSIVE)
             {
                 currentAttackTargetType = Config.HELI_ATTACKTARGET_HELI;
