@@ -287,6 +287,7 @@ public class InfantryCommander : Commander   //Concrete Implementor
                 else if (tm.getDistanceHr(currentMovePoint, currentMoveTarget.position) > refreshDistance)
                 {
                     MoveToPosition(currentMoveTarget.position);
+                    status = 2;
                 }
             }
         }
@@ -1110,7 +1111,7 @@ public class InfantryCommander : Commander   //Concrete Implementor
     {
         if (unitStatus.attackGround && unitStatus.attackAir)
         {
-            detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(transform.position, unitStatus.guardrange, teamId);
+            detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
             if (detectedEnemyTarget != null && stance >= 2)
             {
                 currentAttackTargetType = 2;
@@ -1119,7 +1120,7 @@ public class InfantryCommander : Commander   //Concrete Implementor
             }
             else
             {
-                detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(transform.position, unitStatus.guardrange, teamId);
+                detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
                 if (detectedEnemyTarget != null && stance >= 2)
                 {
                     currentAttackTargetType = 1;
@@ -1137,7 +1138,7 @@ public class InfantryCommander : Commander   //Concrete Implementor
         }
         else if (unitStatus.attackGround)
         {
-            detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(transform.position, unitStatus.guardrange, teamId);
+            detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
             if (detectedEnemyTarget != null && stance >= 2)
             {
                 currentAttackTargetType = 1;
@@ -1155,7 +1156,7 @@ public class InfantryCommander : Commander   //Concrete Implementor
 
         else if (unitStatus.attackAir)
         {
-            detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(transform.position, unitStatus.guardrange, teamId);
+            detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
             if (detectedEnemyTarget != null && stance >= 2)
             {
                 currentAttackTargetType = 2;
