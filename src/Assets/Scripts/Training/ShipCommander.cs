@@ -920,7 +920,7 @@ public class ShipCommander : Commander
     {
         if (unitStatus.attackGround && unitStatus.attackAir)
         {
-            detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(transform.position, unitStatus.guardrange, teamId);
+            detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
             if (detectedEnemyTarget != null && stance >= GameData.STANCE_ATTACK_RANGE)
             {
                 currentAttackTargetType = 2;
@@ -929,7 +929,7 @@ public class ShipCommander : Commander
             }
             else
             {
-                detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(transform.position, unitStatus.guardrange, teamId);
+                detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
                 if (detectedEnemyTarget != null && stance >= GameData.STANCE_ATTACK_RANGE)
                 {
                     currentAttackTargetType = 1;
@@ -938,7 +938,7 @@ public class ShipCommander : Commander
                 }
                 else
                 {
-                    detectedEnemyTarget = tm.detectNearestNavyEnemyBeaconForCommander(transform.position, unitStatus.navyGuardRange, teamId);
+                    detectedEnemyTarget = tm.detectNearestNavyEnemyBeaconForCommander(searchPoint, unitStatus.navyGuardRange, teamId);
                     if (detectedEnemyTarget != null && stance >= GameData.STANCE_ATTACK_RANGE)
                     {
                         currentAttackTargetType = 1;
@@ -960,7 +960,7 @@ public class ShipCommander : Commander
         }
         else if (unitStatus.attackGround)
         {
-            detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(transform.position, unitStatus.guardrange, teamId);
+            detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
             if (detectedEnemyTarget != null && stance >= GameData.STANCE_ATTACK_RANGE)
             {
                 currentAttackTargetType = 1;
@@ -969,7 +969,7 @@ public class ShipCommander : Commander
             }
             else
             {
-                detectedEnemyTarget = tm.detectNearestNavyEnemyBeaconForCommander(transform.position, unitStatus.navyGuardRange, teamId);
+                detectedEnemyTarget = tm.detectNearestNavyEnemyBeaconForCommander(searchPoint, unitStatus.navyGuardRange, teamId);
                 if (detectedEnemyTarget != null && stance >= GameData.STANCE_ATTACK_RANGE)
                 {
                     currentAttackTargetType = 1;
@@ -990,7 +990,7 @@ public class ShipCommander : Commander
         }
         else if (unitStatus.attackAir)
         {
-            detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(transform.position, unitStatus.guardrange, teamId);
+            detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
             if (detectedEnemyTarget != null && stance >= GameData.STANCE_ATTACK_RANGE)
             {
                 currentAttackTargetType = 2;
