@@ -153,6 +153,7 @@ public class VehicleCommander : Commander
 					tankDriver.stop ();
 				} else if(tm.getDistanceHr(currentMovePoint, currentMoveTarget.position) > refreshDistance) {
 					MoveToPosition (currentMoveTarget.position);
+					status = 2;
 				}
 			}
 		} 
