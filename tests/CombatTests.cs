@@ -172,7 +172,7 @@ public class CombatTests
 		Assert.Equal(near.transform, tank.GetComponent<Commander>().getCurrentAttackTarget().root);
 	}
 
-	// issue 3: a rocket turret set to Ballistic launches rockets that fly Rocket's Balistic path (one value): up, then
+	// a rocket turret set to Ballistic launches rockets that fly Rocket's Balistic path (one value): up, then
 	// down onto the target
 	[Fact]
 	public void ATurretsRocketFliesTheBallisticPath()

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// jobs 24 and 25: the VR build, the testing and movie-making builds; and the skirmish set-up's selectors (issue 6)
+// jobs 24 and 25: the VR build, the testing and movie-making builds; and the skirmish set-up's selectors
 public class VariantTests
 {
 	// the trigger dragged over the worker selects it, a trigger on the ground sends it there; the touchpad carries
