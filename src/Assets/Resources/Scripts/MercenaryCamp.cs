@@ -537,10 +537,10 @@ public class MercenaryCamp : MonoBehaviour
         UnitStatusControl tempC;
         int team1Count = 0;
         int team2Count = 0;
-        int sameAllianceCount = 0;
-        int enemyAllianceCount = 0;
-        int sameAllianceCount2 = 0;
-        int enemyAllianceCount2 = 0;
+        int player1Count = 0;
+        int player3Count = 0;
+        int player2Count = 0;
+        int player4Count = 0;
 
         //calculate
         if (unitOnMap != null && unitOnMap.Length > 0) //not null
@@ -559,11 +559,11 @@ public class MercenaryCamp : MonoBehaviour
                             team1Count++;
                             if (tempC.getPlayerId() == "1")
                             {
-                                sameAllianceCount++;
+                                player1Count++;
                             }
                             else if (tempC.getPlayerId() == "3")
                             {
-                                enemyAllianceCount++;
+                                player3Count++;
                             }
                         }
                         else if (tempC.getTeamId() == "2") //team 2
@@ -571,11 +571,11 @@ public class MercenaryCamp : MonoBehaviour
                             team2Count++;
                             if (tempC.getPlayerId() == "2")
                             {
-                                sameAllianceCount2++;
+                                player2Count++;
                             }
                             else if (tempC.getPlayerId() == "4")
                             {
-                                enemyAllianceCount2++;
+                                player4Count++;
                             }
                         }
                     }
@@ -588,11 +588,11 @@ public class MercenaryCamp : MonoBehaviour
         //find winPlayerId
         if (score > 0) //team1 winning
         {
-            if (sameAllianceCount > enemyAllianceCount)
+            if (player1Count > player3Count)
             {
                 winPlayerId = "1";
             }
-            else if (sameAllianceCount < enemyAllianceCount)
+            else if (player1Count < player3Count)
             {
                 winPlayerId = "3";
             }
@@ -610,11 +610,11 @@ public class MercenaryCamp : MonoBehaviour
         }
         else if (score < 0) //team2 winning
         {
-            if (sameAllianceCount2 > enemyAllianceCount2)
+            if (player2Count > player4Count)
             {
                 winPlayerId = "2";
             }
-            else if (sameAllianceCount2 < enemyAllianceCount2)
+            else if (player2Count < player4Count)
             {
                 winPlayerId = "4";
             }
