@@ -123,7 +123,7 @@ public class ShipCommander : Commander
             if (!currentAttackTargetUnitStatus.canNotBeAttacked(teamId))
             {
                 currentAttackTargetPos = currentAttackTarget.position;
-                if (currentAttackTargetType == 2)
+                if (currentAttackTargetType == GameData.TARGET_TYPE_AIR)
                 {
                     currentAttackTargetPos.y = transform.position.y;
                 }
@@ -546,7 +546,7 @@ public class ShipCommander : Commander
         currentAttackTarget = attackTarget;
         currentAttackTargetPos = attackTarget.position;
         currentAttackTargetUnitStatus = attackTarget.root.GetComponent<UnitStatusControl>();
-        if (currentAttackTargetType == 2)
+        if (currentAttackTargetType == GameData.TARGET_TYPE_AIR)
         {
             currentAttackTargetPos.y = transform.position.y;
         }
@@ -923,7 +923,7 @@ public class ShipCommander : Commander
             detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
             if (detectedEnemyTarget != null && stance >= GameData.STANCE_ATTACK_RANGE)
             {
-                currentAttackTargetType = 2;
+                currentAttackTargetType = GameData.TARGET_TYPE_AIR;
                 AttackTarget(detectedEnemyTarget);
                 status = GameData.STATUS_FIGHT;
             }
@@ -932,7 +932,7 @@ public class ShipCommander : Commander
                 detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
                 if (detectedEnemyTarget != null && stance >= GameData.STANCE_ATTACK_RANGE)
                 {
-                    currentAttackTargetType = 1;
+                    currentAttackTargetType = GameData.TARGET_TYPE_UNIT;
                     AttackTarget(detectedEnemyTarget);
                     status = GameData.STATUS_FIGHT;
                 }
@@ -941,7 +941,7 @@ public class ShipCommander : Commander
                     detectedEnemyTarget = tm.detectNearestNavyEnemyBeaconForCommander(searchPoint, unitStatus.navyGuardRange, teamId);
                     if (detectedEnemyTarget != null && stance >= GameData.STANCE_ATTACK_RANGE)
                     {
-                        currentAttackTargetType = 1;
+                        currentAttackTargetType = GameData.TARGET_TYPE_UNIT;
                         AttackTarget(detectedEnemyTarget);
                         status = GameData.STATUS_FIGHT;
                     }
@@ -963,7 +963,7 @@ public class ShipCommander : Commander
             detectedEnemyTarget = tm.detectNearestGroundEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
             if (detectedEnemyTarget != null && stance >= GameData.STANCE_ATTACK_RANGE)
             {
-                currentAttackTargetType = 1;
+                currentAttackTargetType = GameData.TARGET_TYPE_UNIT;
                 AttackTarget(detectedEnemyTarget);
                 status = GameData.STATUS_FIGHT;
             }
@@ -972,7 +972,7 @@ public class ShipCommander : Commander
                 detectedEnemyTarget = tm.detectNearestNavyEnemyBeaconForCommander(searchPoint, unitStatus.navyGuardRange, teamId);
                 if (detectedEnemyTarget != null && stance >= GameData.STANCE_ATTACK_RANGE)
                 {
-                    currentAttackTargetType = 1;
+                    currentAttackTargetType = GameData.TARGET_TYPE_UNIT;
                     AttackTarget(detectedEnemyTarget);
                     status = GameData.STATUS_FIGHT;
                 }
@@ -993,7 +993,7 @@ public class ShipCommander : Commander
             detectedEnemyTarget = tm.detectNearestAirEnemyBeaconForCommander(searchPoint, unitStatus.guardrange, teamId);
             if (detectedEnemyTarget != null && stance >= GameData.STANCE_ATTACK_RANGE)
             {
-                currentAttackTargetType = 2;
+                currentAttackTargetType = GameData.TARGET_TYPE_AIR;
                 AttackTarget(detectedEnemyTarget);
                 status = GameData.STATUS_FIGHT;
             }
