@@ -72,7 +72,7 @@ public class BombLauncher2 : MonoBehaviour
 
 		public void load()
 		{
-			rocket = Instantiate(bullet, transform.position, transform.rotation) as GameObject;
+			rocket = Instantiate(bullet, transform.position, transform.rotation);
 			rocket.GetComponent<Rocket>().playerId = playerId;
 		}
 

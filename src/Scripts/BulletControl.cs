@@ -194,7 +194,7 @@ public class BulletControl : MonoBehaviour
 		if (hitArmorPrefab)
 		{
 			// hit effect
-			effect = Instantiate(hitArmorPrefab, position, transform.rotation) as Transform;
+			effect = Instantiate(hitArmorPrefab, position, transform.rotation);
 		}
 	}
 
@@ -204,7 +204,7 @@ public class BulletControl : MonoBehaviour
 		if (hitStonePrefab)
 		{
 			// hit effect
-			effect = Instantiate(hitStonePrefab, position, transform.rotation) as Transform;
+			effect = Instantiate(hitStonePrefab, position, transform.rotation);
 		}
 	}
 
@@ -214,7 +214,7 @@ public class BulletControl : MonoBehaviour
 		if (explosionPrefab)
 		{
 			// explosion effect
-			effect = Instantiate(explosionPrefab, position, transform.rotation) as Transform;
+			effect = Instantiate(explosionPrefab, position, transform.rotation);
 		}
 	}
 

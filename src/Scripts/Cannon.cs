@@ -137,7 +137,7 @@ public class Cannon : MonoBehaviour
 		fireStartPosition.y = fireDistance;
 		for (int i = 0; i < bulletNum; i++)
 		{
-			b = Instantiate(bullet, fireStartPosition, transform.rotation) as GameObject;
+			b = Instantiate(bullet, fireStartPosition, transform.rotation);
 			b.transform.LookAt(fireTargetPosition);
 			bulletControl = b.GetComponent<BulletControl>();
 			time = fireDistance / bulletControl.speed;
@@ -161,7 +161,7 @@ public class Cannon : MonoBehaviour
 
 		for (int i = 0; i < bulletNum; i++)
 		{
-			b = Instantiate(bullet, fireStartPosition, transform.rotation) as GameObject;
+			b = Instantiate(bullet, fireStartPosition, transform.rotation);
 			b.transform.LookAt(fireTargetPosition);
 			bulletControl = b.GetComponent<BulletControl>();
 			time = fireDistance / bulletControl.speed;

@@ -76,7 +76,7 @@ public class BombLauncher : MonoBehaviour {
 		{
 			damage = bullet.GetComponent<Rocket>().damage;
         }                   
-        unitStatus = GetComponent<UnitStatusControl> () as UnitStatusControl;
+        unitStatus = GetComponent<UnitStatusControl> ();
     }
 
     void FixedUpdate()
@@ -211,8 +211,8 @@ public class BombLauncher : MonoBehaviour {
     public void fire(Vector3 launchPoint, int num)
     {
         temp = targetPos;
-        GameObject child = Instantiate(bullet, launchPoint, transform.rotation) as GameObject; ;
-        bulletControl = child.GetComponent<BombControl>() as BombControl;
+        GameObject child = Instantiate(bullet, launchPoint, transform.rotation);
+        bulletControl = child.GetComponent<BombControl>();
         if (bulletControl != null)
         {
             temp = targetPos + new Vector3(Random.Range(-dice, dice), 0, Random.Range(-dice, dice));
@@ -224,9 +224,9 @@ public class BombLauncher : MonoBehaviour {
     void fire(int num)
     {
         Vector3 point = transform.position + transform.up * 2 + transform.forward * 3;
-        GameObject child = Instantiate(bullet, point, transform.rotation) as GameObject;
+        GameObject child = Instantiate(bullet, point, transform.rotation);
         temp = dropPoint1;
-        bulletControl = child.GetComponent<BombControl>() as BombControl;
+        bulletControl = child.GetComponent<BombControl>();
         if (bulletControl != null)
         {
             if (num == 1)
@@ -250,9 +250,9 @@ public class BombLauncher : MonoBehaviour {
     public void fireMissile(Vector3 launchPoint ,Transform missileTarget)
     {
 		
-		GameObject child = Instantiate(bullet, launchPoint, transform.rotation) as GameObject;
+		GameObject child = Instantiate(bullet, launchPoint, transform.rotation);
 		child.transform.LookAt (missileTarget.position);
-        rocket = child.GetComponent<Rocket>() as Rocket;
+        rocket = child.GetComponent<Rocket>();
         if (rocket != null)
         {
 			if (type == 2 || type == 6) {

@@ -308,7 +308,7 @@ public class Ship : MonoBehaviour {
     IEnumerator PlayBurningEffect(float waitTime, Vector3 position)
     {
         yield return new WaitForSeconds(waitTime);
-        Transform burningEffect = (Transform)Instantiate(burningPrefab, position, transform.rotation);
+        Transform burningEffect = Instantiate(burningPrefab, position, transform.rotation);
         burningEffect.parent = transform;
     }
 
@@ -318,7 +318,7 @@ public class Ship : MonoBehaviour {
 
         if (explosionSmallPrefab)
         {
-            Transform effect = (Transform)Instantiate(explosionSmallPrefab, position, transform.rotation);
+            Transform effect = Instantiate(explosionSmallPrefab, position, transform.rotation);
             UnitExplosion smallExplosion = effect.transform.GetComponent<UnitExplosion>();
             smallExplosion.explode();
         }
@@ -330,7 +330,7 @@ public class Ship : MonoBehaviour {
 
         if (explosionPrefab)
         {
-            Transform effect = (Transform)Instantiate(explosionPrefab, explodePos, transform.rotation);          
+            Transform effect = Instantiate(explosionPrefab, explodePos, transform.rotation);          
             explosion = effect.transform.GetComponent<UnitExplosion>();
 
             if (explosion != null && explosionGroup != null)

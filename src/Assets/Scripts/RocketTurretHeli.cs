@@ -357,7 +357,7 @@ public class RocketTurretHeli : MonoBehaviour {
                 RocketTubes[i].RemoveRocket();
             }
             if (!RocketTubes[i].RocketLoaded) {
-                GameObject m = (GameObject)Instantiate(RocketTypesPrefab, Vector3.zero, Quaternion.identity); // Spawn a new missile
+                GameObject m = Instantiate(RocketTypesPrefab, Vector3.zero, Quaternion.identity); // Spawn a new missile
                 rockets.Add(m.GetComponent<Rocket>()); // Add it to the list of current missiles
                 rockets[rockets.Count - 1].setRocketInfo(GuidanceType, parentUnit.teamId, parentUnit.playerId, transform.root);
                 m.transform.parent = RocketTubes[i].transform;
@@ -373,7 +373,7 @@ public class RocketTurretHeli : MonoBehaviour {
     public void ForceReloadBullets() {
 
         for (int i = 0; i < maxBulletNum; i++) {
-            GameObject bullet = (GameObject)Instantiate(RocketTypesPrefab, Vector3.zero, transform.rotation); // Spawn a new missile
+            GameObject bullet = Instantiate(RocketTypesPrefab, Vector3.zero, transform.rotation); // Spawn a new missile
             bullet.transform.parent = transform;
             bullet.transform.localPosition = hidePos;
             bulletControl = bullet.GetComponent<BulletControl>();

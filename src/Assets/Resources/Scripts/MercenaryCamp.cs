@@ -352,7 +352,7 @@ public class MercenaryCamp : MonoBehaviour
     {
         if (input)
         {
-            Transform target = (Transform)Instantiate(input, summonPoint.position, summonPoint.rotation);
+            Transform target = Instantiate(input, summonPoint.position, summonPoint.rotation);
             UnitStatusControl targetStatus = target.GetComponent<UnitStatusControl>();      //very important
             UnitDataSet targetInfo = UnitData.ud.getUnitData(targetStatus.unitType);
             targetStatus.setUnitInfo(targetStatus.playerId, targetStatus.unitType, targetInfo.life, targetInfo.armorType);     //very important
@@ -369,7 +369,7 @@ public class MercenaryCamp : MonoBehaviour
         {
             return;
         }
-        target = (Transform)Instantiate(campTower, summonPoint.position, summonPoint.rotation);
+        target = Instantiate(campTower, summonPoint.position, summonPoint.rotation);
         UnitStatusControl targetStatus = target.GetComponent<UnitStatusControl>();
         UnitDataSet targetInfo = UnitData.ud.getUnitData(targetStatus.unitType);
         targetStatus.setUnitInfo(targetStatus.playerId, targetStatus.unitType, targetInfo.life, targetInfo.armorType);

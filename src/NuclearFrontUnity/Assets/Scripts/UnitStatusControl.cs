@@ -1179,7 +1179,7 @@ public class UnitStatusControl : MonoBehaviour {
 	IEnumerator PlayExposionEffect(Vector3 explodePos) {
 		yield return null;
 		if (explosionPrefab) {
-			effect = Instantiate(explosionPrefab, explodePos, transform.rotation) as Transform;
+			effect = Instantiate(explosionPrefab, explodePos, transform.rotation);
 			explosion = effect.transform.GetComponent<UnitExplosion>();
 			if (explosion != null) {
 				// 2016.08.29 we don't need those, pieces of unit - unit debris manager

@@ -508,7 +508,7 @@ public class Rocket : MonoBehaviour {
 	IEnumerator PlayEffectJavelin (Vector3 transformPos) 
 	{
 		yield return null;
-		Transform effectJavelin = MonoBehaviour.Instantiate(JavelinParticleSystem, transformPos, Quaternion.identity) as Transform;
+		Transform effectJavelin = MonoBehaviour.Instantiate(JavelinParticleSystem, transformPos, Quaternion.identity);
 	}
 
 	private Vector3 calculateBestThrowSpeed (Vector3 origin, Vector3 target)
@@ -633,25 +633,25 @@ public class Rocket : MonoBehaviour {
 	// ----------------------------------
 	void PlayExplosionEffect (Vector3 position) {
 		if(explosionPrefab) {
-			explosion = Instantiate(explosionPrefab, position, Quaternion.identity) as Transform;
+			explosion = Instantiate(explosionPrefab, position, Quaternion.identity);
 		}
 	}
 
 	void PlayHitArmorEffect (Vector3 position) {
 		if(explosionPrefab) {
-			explosion = Instantiate(explosionPrefab, position, Quaternion.identity) as Transform;
+			explosion = Instantiate(explosionPrefab, position, Quaternion.identity);
 		}
 	}
 
 	void PlayHitStoneEffect (Vector3 position) {
 		if(explosionPrefab) {
-			explosion = Instantiate(explosionPrefab, position, Quaternion.identity) as Transform;
+			explosion = Instantiate(explosionPrefab, position, Quaternion.identity);
 		}
 	}
 
 	void PlayHitWaterEffect (Vector3 position) {
 		if(hitWaterPrefab) {
-			explosion = Instantiate(hitWaterPrefab, position, Quaternion.identity) as Transform;
+			explosion = Instantiate(hitWaterPrefab, position, Quaternion.identity);
 		}
 	}
 	// ------------------------------------------------------

@@ -404,7 +404,7 @@ public class MainGun : MonoBehaviour {
         fireStartPosition = rifleMuzzle.position;
         if (bullet) {
             for (int i = 0; i < bulletNum; i++) {
-                b = (GameObject)Instantiate(bullet, fireStartPosition, transform.rotation);
+                b = Instantiate(bullet, fireStartPosition, transform.rotation);
                 bulletControl = b.GetComponent<BulletControl>();
                 bulletList.Add(bulletControl);
                 bulletControl.unit = unit;
@@ -416,7 +416,7 @@ public class MainGun : MonoBehaviour {
 
         if (grenade) {
             for (int i = 0; i < grenadeNum; i++) {
-                b = (GameObject)Instantiate(grenade, fireStartPosition, transform.rotation);
+                b = Instantiate(grenade, fireStartPosition, transform.rotation);
                 rocket = b.GetComponent<Rocket>();
                 rocket.setRocketInfo(RocketGuidanceTypes.Balistic, unit.getTeamId(), unit.getPlayerId(), transform);
                 grenedeList.Add(rocket);
@@ -431,7 +431,7 @@ public class MainGun : MonoBehaviour {
         if (missile) {
             fireStartPosition = rifleMuzzle.position;
             for (int i = 0; i < rocketNum; i++) {
-                b = (GameObject)Instantiate(missile, fireStartPosition, transform.rotation);
+                b = Instantiate(missile, fireStartPosition, transform.rotation);
                 rocket = b.GetComponent<Rocket>();
                 rocket.setRocketInfo(RocketGuidanceTypes.Balistic, unit.getTeamId(), unit.getPlayerId(), transform); ;
                 rocketList.Add(rocket);

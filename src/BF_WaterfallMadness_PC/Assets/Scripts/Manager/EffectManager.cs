@@ -58,7 +58,7 @@ public class EffectManager : MonoBehaviour
         }
         else
         {
-            Transform explosion = Instantiate(explosions[index], targetPos, targetRotation) as Transform;
+            Transform explosion = Instantiate(explosions[index], targetPos, targetRotation);
             explosion.GetComponent<ParticalLifeTime>().startEffect();
             tempExplosionList.Add(explosion);
         }
@@ -83,7 +83,7 @@ public class EffectManager : MonoBehaviour
         }
         else
         {
-            Transform flame = Instantiate(flames[index], targetPos, targetRotation) as Transform;
+            Transform flame = Instantiate(flames[index], targetPos, targetRotation);
             tempFlame = flame.GetComponent<FlameEffect>();
             tempFlame.create();
             tempFlame.open();
