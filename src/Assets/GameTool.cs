@@ -593,8 +593,7 @@ public class GameTool : MonoBehaviour {
 	public static Quaternion getEndRotation (Quaternion startRotation ,Vector3 turning) {
 		Vector3 angle = startRotation.eulerAngles;
 		angle += turning;
-		Quaternion newQuaternion = Quaternion.Euler (angle);
-		return newQuaternion;
+		return Quaternion.Euler (angle);
 	}
 
 	public static bool isBuilding (int unitType) {

@@ -941,8 +941,7 @@ public class UnitDetail : MonoBehaviour
       }
       else
       {
-        int retval = x.selectPriority.CompareTo(y.selectPriority);
-        return retval;
+        return x.selectPriority.CompareTo(y.selectPriority);
       }
     }
   }

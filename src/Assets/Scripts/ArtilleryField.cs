@@ -165,8 +165,7 @@ public class ArtilleryField : MonoBehaviour {
 
 	private UnitStatusControl searchTarget()
 	{
-		UnitStatusControl unit = tm.pickNearestSearchingUnit (currentTower.transform, searchRange, teamId, false);
-		return unit;
+		return tm.pickNearestSearchingUnit (currentTower.transform, searchRange, teamId, false);
 	}
 
 	private bool checkTowerCaptured(int num)

@@ -432,8 +432,7 @@ public class AdvancedUI : MonoBehaviour
 
     private Sprite getMap(int mapId)
     {
-        Sprite map = GameTool.getMapImage(MapData.getMapData(mapId).name);
-        return map;
+        return GameTool.getMapImage(MapData.getMapData(mapId).name);
     }
 
     public void openSkirmish2V2Page(int mapId)
