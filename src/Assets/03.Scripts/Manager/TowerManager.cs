@@ -95,7 +95,7 @@ public class TowerManager : MonoBehaviour
 
             if (centerTower) 
             { 
-                if (tower1.ownerId == currentTeamId)
+                if (tower1.ownerId == "1")
                 {
                     team2Score--;
                 }
@@ -104,18 +104,18 @@ public class TowerManager : MonoBehaviour
                     team1Score--;
                 }
 
-                if (tower2.ownerId == currentTeamId)
+                if (tower2.ownerId == "1")
                 {
                     team2Score--;
                 }
                 else if (tower2.ownerId != "0")
                 {
-                    tower2Texture.texture = redStar;
+                    changeColor(tower2);
 
                     team1Score--;
                 }
 
-                if (tower3.ownerId == currentTeamId)
+                if (tower3.ownerId == "1")
                 {
                     team2Score--;
                 }
