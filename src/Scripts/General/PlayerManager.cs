@@ -724,7 +724,7 @@ public class PlayerManager : MonoBehaviour
 				unitTransform = unitGameObjects[i].transform;
 				uSC = unitTransform.GetComponent<UnitStatusControl>();
 			
-				if(uSC.isActiveUnit())
+				if(uSC.isActiveUnit() && uSC.playerId == playerId)
 				{
 					uds = UnitData.ud.getUnitData(uSC.unitType);
 					if(uds!=null)
