@@ -524,7 +524,7 @@ public class ToolManager : MonoBehaviour {
 		Transform beacon;
 		UnitStatusControl unitStatusC;
 		float temDist = 0f;
-		Collider[] cArray = Physics.OverlapSphere (point, range + flightHeight, (1 << 8) | (1 << 9));
+		Collider[] cArray = Physics.OverlapSphere (point, range > 0f ? range + flightHeight : 99999f, (1 << 8) | (1 << 9));
 		if (cArray != null) {
 			for(int i = 0; i < cArray.Length; i++) {
 				beacon = cArray[i].transform;
@@ -992,7 +992,7 @@ public class ToolManager : MonoBehaviour {
 		Transform beacon;
 		UnitStatusControl unitStatusC;
 		float temDist = 0f;
-		Collider[] cArray = Physics.OverlapSphere (point, range + flightHeight, (1 << 8) | (1 << 9));
+		Collider[] cArray = Physics.OverlapSphere (point, range > 0f ? range + flightHeight : 99999f, (1 << 8) | (1 << 9));
 		if (cArray != null) {
 			for(int i = 0; i < cArray.Length; i++) {
 				beacon = cArray[i].transform;
