@@ -168,8 +168,8 @@ public class MovieTask : MonoBehaviour{
 							camera.transform.LookAt(targetNode.position);
 							break;
 						case MovieType.MoveAlongLine:
-							targetNode.Translate(targetNode.forward*targetSpeed);
-							cameraNode.Translate(cameraNode.forward*cameraSpeed);
+							targetNode.Translate(targetNode.forward*targetSpeed, Space.World);
+							cameraNode.Translate(cameraNode.forward*cameraSpeed, Space.World);
 							camera.transform.position = cameraNode.position;
 							camera.transform.LookAt(targetNode.position);
 							break;
@@ -334,9 +334,9 @@ public class MovieTask : MonoBehaviour{
 				} else {
 					if(timer>0){
 						timer -= Time.deltaTime;
-						targetNode.Translate(targetNode.forward*targetSpeed);
+						targetNode.Translate(targetNode.forward*targetSpeed, Space.World);
 						targetNode.RotateAround(targetNode.position,targetNode.up,angleSpeed);
-						cameraNode.Translate(cameraNode.forward*cameraSpeed);
+						cameraNode.Translate(cameraNode.forward*cameraSpeed, Space.World);
 						camera.transform.position = cameraNode.position;
 						camera.transform.LookAt(targetNode.position);
 					} else { //如果镜头时间结束
