@@ -687,6 +687,7 @@ public static class Scenes
 		mc.viveCamera = Add<Camera>(mc.viveHead.gameObject);
 		mc.viveLeft = Go<SteamVR_TrackedObject>("ControllerLeft", t, new Vector3(-0.3f, -0.5f, 0.3f));
 		mc.viveRight = Go<SteamVR_TrackedObject>("ControllerRight", t, new Vector3(0.3f, -0.5f, 0.3f));
+		mc.viveLeft.index = SteamVR_TrackedObject.EIndex.Device1;
 		mc.viveRight.index = SteamVR_TrackedObject.EIndex.Device2;
 		mc.vrSelectionBox = Go<VRSelectionBox>("VRSelectionBox", t);
 		mc.vrSelectionMirrorPoint = Go("VRSelectionMirrorPoint", t).transform;
